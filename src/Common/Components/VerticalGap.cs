@@ -1,0 +1,17 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+
+namespace Oblalix.Web.Common.Components;
+
+public class VerticalGap : ComponentBase
+{
+    [Parameter]
+    public int HeightPx { get; set; } = 10;
+
+    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    {
+        __builder.OpenElement(0, "div");
+        __builder.AddAttribute(1, "style", $"height: {HeightPx}px;");
+        __builder.CloseElement();
+    }
+}

@@ -1,0 +1,37 @@
+using AntDesign;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Volo.Abp.AspNetCore.Components;
+
+namespace Oblalix.Web.Common;
+
+
+/// <summary>
+/// <see cref="TemplateComponentBase{TData}"/>只有<see cref="TComponent"/>组件
+/// </summary>
+public class OneFeedbackComponent<TData, TComponent> : RawFeedbackComponent<TData> where TComponent : AbpComponentBase
+{
+    /// <summary>
+    /// Entries are handed to DynamicComponent unchanged, so each key must match a parameter name
+    /// declared on TComponent.
+    /// </summary>
+    private Dictionary<string, object> parameters = new Dictionary<string, object>();
+
+    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    {
+        __builder.OpenComponent<DynamicComponent>(0);
+        __builder.AddComponentParameter(1, "Type", typeof(TComponent));
+        __builder.AddComponentParameter(2, "Parameters", (IDictionary<string, object>)parameters);
+        __builder.CloseComponent();
+    }
+
+    protected override async Task OnInitializedAsync()
+    {
+        // Filled once at initialization; a later change to Options on this component does not
+        // reach the hosted TComponent. TComponent must declare an "Options" parameter.
+        this.parameters.Add("Options", this.Options);
+        await base.OnInitializedAsync();
+    }
+}

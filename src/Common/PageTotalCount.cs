@@ -1,0 +1,87 @@
+using AntDesign;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+
+namespace Oblalix.Web.Common;
+
+/// <summary>
+/// 分页总条数等提示
+/// </summary>
+public class PageTotalCount : ComponentBase
+{
+    [Parameter]
+    public long Total { get; set; }
+    [Parameter]
+    public int PageSize { get; set; }
+    [Parameter]
+    public string PageSizeStr { get; set; }
+
+    /// <summary>
+    /// 每页显示多少数
+    /// </summary>
+    [Parameter]
+    public int[] PageSizeItems { get; set; }
+
+    [Parameter]
+    public List<int> PageSizeItems2 { get; set; }
+
+    [Parameter]
+    public Action<string> OnPageSize { get; set; }
+
+    private string id;
+
+    /// <summary>
+    /// Renders "共 {Total} 条记录，每页显示", then a size picker, then the text of the last picked option.
+    /// </summary>
+    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    {
+        __builder.OpenElement(0, "span");
+        __builder.AddAttribute(1, "class", "table-total");
+        __builder.AddAttribute(2, "id", id);
+
+        __builder.OpenElement(3, "span");
+        __builder.AddMarkupContent(4, "共 ");
+        // Total is a long, so counts above int range still display unchanged.
+        __builder.AddContent(5, Total);
+        __builder.AddMarkupContent(6, " 条记录，每页显示");
+        __builder.CloseElement();
+        __builder.AddMarkupContent(7, "\n    ");
+
+        __builder.OpenComponent<Select<int, string>>(8);
+        // DefaultValue only seeds the selection; changing PageSize after the first render does not
+        // move the picker.
+        __builder.AddComponentParameter(9, "DefaultValue", PageSize);
+        // The picked label is only stored in PageSizeStr for display below; OnPageSize is never
+        // invoked, so the parent is not told of the change.
+        __builder.AddComponentParameter(10, "OnSelectedItemChanged", EventCallback.Factory.Create(this, (string item) => { PageSizeStr = item; }));
+        __builder.AddComponentParameter(11, "Style", "width: 80px;");
+        __builder.AddAttribute(12, "SelectOptions", (RenderFragment)((__builder2) =>
+        {
+            // PageSizeItems must be set; a null array throws here, while an empty one leaves the
+            // picker with no options.
+            foreach (var item in PageSizeItems)
+            {
+                __builder2.OpenComponent<SelectOption<int, string>>(13);
+                __builder2.AddComponentParameter(14, "Label", item.ToString());
+                __builder2.AddComponentParameter(15, "Value", item);
+                __builder2.CloseComponent();
+            }
+        }));
+        __builder.CloseComponent();
+
+        __builder.AddMarkupContent(16, "\n    ");
+        __builder.AddMarkupContent(17, "<span>条记录</span>\n    ");
+        __builder.OpenElement(18, "span");
+        __builder.AddContent(19, PageSizeStr);
+        __builder.CloseElement();
+        __builder.CloseElement();
+    }
+
+    protected override void OnInitialized()
+    {
+        // A fresh Guid per instance keeps the span id unique when several count bars share a page.
+        id = "P_" + Guid.NewGuid().ToString();
+        base.OnInitialized();
+    }
+
+}

@@ -1,0 +1,22 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+
+namespace Oblalix.Web.Foundation.Components;
+
+/// <summary>
+/// Bold, non-wrapping label text for filter fields; Text defaults to empty so nothing shows when
+/// unset.
+/// </summary>
+public class FilterLabel : ComponentBase
+{
+    [Parameter]
+    public string Text { get; set; } = string.Empty;
+
+    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    {
+        __builder.OpenElement(0, "span");
+        __builder.AddAttribute(1, "style", "color: rgba(0,0,0,0.88); white-space: nowrap; font-weight: 500;");
+        __builder.AddContent(2, Text);
+        __builder.CloseElement();
+    }
+}

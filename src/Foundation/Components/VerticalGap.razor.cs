@@ -1,0 +1,20 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+
+namespace Oblalix.Web.Foundation.Components;
+
+/// <summary>
+/// Empty div of fixed height used as vertical space; HeightPx 10 gives "height: 10px;".
+/// </summary>
+public class VerticalGap : ComponentBase
+{
+    [Parameter]
+    public int HeightPx { get; set; } = 10;
+
+    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    {
+        __builder.OpenElement(0, "div");
+        __builder.AddAttribute(1, "style", $"height: {HeightPx}px;");
+        __builder.CloseElement();
+    }
+}

@@ -1,0 +1,26 @@
+using AntDesign;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Volo.Abp.AspNetCore.Components;
+
+namespace Oblalix.Web.Foundation;
+public class ExtraFeedbackComponent<TData, TComponent>: RawFeedbackComponent<TData> where TComponent: AbpComponentBase
+{
+	private Dictionary<string, object> parameters = new Dictionary<string, object>();
+
+	protected override void BuildRenderTree(RenderTreeBuilder __builder)
+	{
+		__builder.OpenComponent<DynamicComponent>(0);
+		__builder.AddComponentParameter(1, "Type", typeof(TComponent));
+		__builder.AddComponentParameter(2, "Parameters", (IDictionary<string, object>)parameters);
+		__builder.CloseComponent();
+	}
+
+	protected override async Task OnInitializedAsync()
+	{
+		parameters.Add("ExtraModels", base.Options);
+		await base.OnInitializedAsync();
+	}
+}

@@ -1,0 +1,10 @@
+using AntDesign;
+
+namespace Oblalix.Web.Foundation;
+public class MyUploadFileItem : UploadFileItem
+{
+
+    public MyUploadFileItem()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Oblalix.Modules.Fragment;
+using Oblalix.Http.ProxyScripting.Generators.CSharp;
+using Microsoft.AspNetCore.Components;
+
+namespace Oblalix.Web.Foundation.OneFeedbackDrawerComponent;
+
+public partial class OneFeedbackDrawerComponentBase : OneComponentBase
+{
+}

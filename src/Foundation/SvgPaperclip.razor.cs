@@ -1,0 +1,31 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+
+namespace Oblalix.Web.Foundation;
+
+/// <summary>
+/// 回形针 SVG 图标
+/// </summary>
+public class SvgPaperclip : ComponentBase
+{
+    [Parameter] public string Style { get; set; }
+    [Parameter] public string Width { get; set; } = "14";
+    [Parameter] public string Height { get; set; } = "14";
+    [Parameter] public string Color { get; set; } = "#8c8c8c";
+
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    {
+        builder.OpenElement(0, "svg");
+        builder.AddAttribute(1, "width", Width);
+        builder.AddAttribute(2, "height", Height);
+        builder.AddAttribute(3, "viewBox", "0 0 16 16");
+        builder.AddAttribute(4, "fill", "none");
+        builder.AddAttribute(5, "stroke", Color);
+        builder.AddAttribute(6, "stroke-width", "1.3");
+        builder.AddAttribute(7, "stroke-linecap", "round");
+        builder.AddAttribute(8, "stroke-linejoin", "round");
+        builder.AddAttribute(9, "style", Style);
+        builder.AddMarkupContent(10, "<path d=\"M10.5 3.5l-6 6a1.5 1.5 0 002.12 2.12l5.66-5.66a2.5 2.5 0 00-3.54-3.54l-5.66 5.66a3.5 3.5 0 004.95 4.95l4.95-4.95\"></path>");
+        builder.CloseElement();
+    }
+}

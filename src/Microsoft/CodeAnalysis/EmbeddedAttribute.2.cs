@@ -1,0 +1,9 @@
+namespace Microsoft.CodeAnalysis;
+
+/// <summary>
+/// Specifies that the attributed type is embedded from source into the consuming assembly.
+/// </summary>
+#pragma warning disable CA1812
+internal sealed class EmbeddedAttribute : Attribute
+{ }
+#pragma warning restore CA1812

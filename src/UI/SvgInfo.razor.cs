@@ -1,0 +1,45 @@
+/*
+ * Renders an outlined circle holding a vertical bar and a dot, at a given size and colour.
+ */
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+
+namespace Oblalix.Web.UI;
+
+
+public class SvgInfo:ComponentBase
+{
+    [Parameter]
+    public string? Style { get; set; }
+    [Parameter]
+    public string Width { get; set; } = "18";
+
+    [Parameter]
+    public string Height { get; set; } = "18";
+
+    [Parameter]
+    public string Color { get; set; } = "#333";
+
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    {
+        builder.OpenElement(0, "svg");
+        builder.AddAttribute(1, "width", Width);
+        builder.AddAttribute(2, "height", Height);
+        // With a 1.5 stroke, the radius-7.5 circle centred at 9,9 reaches 17.25 at its outer edge,
+        // so it stays inside the 18-unit box.
+        builder.AddAttribute(3, "viewBox", "0 0 18 18");
+        builder.AddAttribute(4, "fill", "none");
+        builder.AddAttribute(5, "stroke", Color);
+        builder.AddAttribute(6, "stroke-width", "1.5");
+        builder.AddAttribute(7, "stroke-linecap", "round");
+        builder.AddAttribute(8, "stroke-linejoin", "round");
+        builder.AddAttribute(9, "style", Style);
+        // The path that moves only 0.01 units draws a dot through its round cap; its own stroke
+        // width of 2 overrides the 1.5 set on the svg.
+        builder.AddMarkupContent(10,
+            "<circle cx=\"9\" cy=\"9\" r=\"7.5\"></circle>\n" +
+            "    <path d=\"M9 8v5\"></path>\n" +
+            "    <path d=\"M9 5.5v.01\" stroke-width=\"2\"></path>");
+        builder.CloseElement();
+    }
+}
