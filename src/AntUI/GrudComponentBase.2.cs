@@ -20,7 +20,6 @@ using Volo.Abp.Authorization.Permissions;
 using Volo.Abp.ExceptionHandling;
 using Volo.Abp.Http;
 using Volo.Abp.ObjectMapping;
-using Volo.Abp.Security.Claims;
 
 namespace Oblalix.Web.AntUI
 {

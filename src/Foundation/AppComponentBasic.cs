@@ -26,9 +26,6 @@ using Volo.Abp.DependencyInjection;
 using Volo.Abp.Http.Client;
 using Volo.Abp.Validation;
 using Volo.Abp.Guids;
-using Volo.Abp.MultiTenancy;
-using Volo.Abp.Security.Claims;
-using Volo.Abp.ObjectExtending;
 using Volo.Abp.Features;
 using Volo.Abp.Settings;
 
@@ -280,7 +277,7 @@ namespace Oblalix.Web.Foundation
         /// <summary>
         /// 避免并发重复加载；加载进行中再次强制请求时，在当前加载完成后再补充加载一次。
         /// </summary>
-        protected async Task LoadDataIfNeededAsync(Func<Task> loadAction, bool force = false, bool showLoading = true)
+        protected async Task LoadDataIfNeededAsync(Func<Task> loadAction, bool reloadIfPreviousFailed = false, bool showLoading = true)
         {
             if (!IsInteractive)
             {
@@ -288,7 +285,7 @@ namespace Oblalix.Web.Foundation
                 return;
             }
 
-            if (_loadingLock && force)
+            if (_loadingLock && reloadIfPreviousFailed)
             {
                 _pendingReload = true;
                 return;

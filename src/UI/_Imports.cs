@@ -2,7 +2,6 @@ using AntDesign;
 using Oblalix.Http.AbpExtensions;
 using Oblalix.Modules.Fragment;
 using Oblalix.Web.Foundation;
-using Oblalix.Web.Foundation.Command;
 using Oblalix.Web.Foundation.Components;
 using Oblalix.Web.Foundation.Services;
 using Oblalix.Web.Foundation.Utilities;

@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 
-using Oblalix.Net.Infrastructure;
 
 namespace Oblalix.Web.Foundation.Components;
 

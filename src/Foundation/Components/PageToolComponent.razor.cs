@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using OneOf;
 using Volo.Abp.AspNetCore.Components;
 
-using Oblalix.Web.Foundation.Pages.Components;
 
 namespace Oblalix.Web.Foundation.Components;
 

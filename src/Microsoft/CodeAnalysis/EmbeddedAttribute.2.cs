@@ -4,6 +4,6 @@ namespace Microsoft.CodeAnalysis;
 /// Specifies that the attributed type is embedded from source into the consuming assembly.
 /// </summary>
 #pragma warning disable CA1812
-internal sealed class EmbeddedAttribute : Attribute
+internal sealed partial class EmbeddedAttribute : Attribute
 { }
 #pragma warning restore CA1812

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Volo.Abp.AspNetCore.Components;
 
-namespace Oblalix.Web.Common;
+namespace Oblalix.Web.Foundation;
 
 
 /// <summary>
