@@ -27,7 +27,7 @@ public class KeyboardShortcut : ComponentBase, IAsyncDisposable
         {
             _dotNetRef = DotNetObjectReference.Create(this);
             _module = await JSRuntime.InvokeAsync<IJSObjectReference>(
-                "import", "./_content/Oblalix.Web.UI/Components/KeyboardShortcut.razor.js");
+                "import", "./_content/Oblalix.Web.UI/Components/Interop/KeyboardShortcut.razor.js");
             await RegisterAsync();
         }
     }

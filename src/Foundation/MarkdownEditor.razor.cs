@@ -57,7 +57,7 @@ public class MarkdownEditor : ComponentBase, IAsyncDisposable
         {
             _dotNetRef = DotNetObjectReference.Create(this);
             _module = await JSRuntime.InvokeAsync<IJSObjectReference>(
-                "import", "./_content/Oblalix.Web.UI/Components/MarkdownEditor.razor.js");
+                "import", "./_content/Oblalix.Web.UI/Components/Editors/MarkdownEditor.razor.js");
 
             await _module.InvokeVoidAsync("initialize",
                 _editorId, _editorContainer, Value ?? "", Placeholder, _dotNetRef, new { autoSave = AutoSave });

@@ -52,7 +52,7 @@ public class RichTextEditor : ComponentBase, IAsyncDisposable
         {
             _dotNetRef = DotNetObjectReference.Create(this);
             _module = await JSRuntime.InvokeAsync<IJSObjectReference>(
-                "import", "./_content/Oblalix.Web.UI/Components/RichTextEditor.razor.js");
+                "import", "./_content/Oblalix.Web.UI/Components/Editors/RichTextEditor.razor.js");
             
             await _module.InvokeVoidAsync("initialize",
                 _editorId, _editorContainer, Value ?? "", Placeholder, _dotNetRef);

@@ -1,5 +1,7 @@
 using System.Security.Claims;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components.Authorization;
+using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.Extensions.Configuration;
 using Oblalix.Web.UI;
 using Volo.Abp;
@@ -20,6 +22,8 @@ public class UITestContext : BunitContext
             .Build();
         Services.AddSingleton<IConfiguration>(configuration);
         Services.AddAntDesign();
+        Services.AddCascadingAuthenticationState();
+        Services.RemoveAll<IAuthorizationService>(); // bUnit's placeholder; the module registers the real one
         Services.AddSingleton<AuthenticationStateProvider>(new UserStateProvider(permissions));
         Application = AbpApplicationFactory.Create<UIModule>(Services);
         Application.Initialize(Services);
