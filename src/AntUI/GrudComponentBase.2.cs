@@ -301,7 +301,7 @@ namespace Oblalix.Web.AntUI
             var escapedKeyword = EscapePredicateValue(keyword);
             var parts = fields
                 .Where(f => !string.IsNullOrWhiteSpace(f))
-                .Select(f => $"{f}.Contains(\"\"{escapedKeyword}\"\")");
+                .Select(f => $"{f}.Contains(\"{escapedKeyword}\")");
             return "(" + string.Join(" or ", parts) + ")";
         }
     }

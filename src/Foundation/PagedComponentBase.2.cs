@@ -316,9 +316,9 @@ public abstract class PagedComponentBase<TService, TDto> : AppComponentBase<TSer
         var sortPredicates = new List<string>();
         foreach (var sortModel in queryModel.SortModel)
         {
-            if (string.IsNullOrWhiteSpace(sortModel.Sort) is false)
+            if (sortModel.SortDirection != SortDirection.None)
             {
-                sortPredicates.Add($"{sortModel.FieldName} {(sortModel.Sort == "descend" ? "desc" : "asc")}");
+                sortPredicates.Add($"{sortModel.FieldName} {(sortModel.SortDirection == SortDirection.Descending ? "desc" : "asc")}");
             }
         }
         if (sortPredicates.Any())
