@@ -9,7 +9,7 @@ public class AuthorizeTests
     [InlineData(new[] { "Books.Edit" }, false)]
     public void Permission_view_shows_its_content_only_to_a_user_with_every_listed_permission(string[] userPermissions, bool shown)
     {
-        using var context = new UITestContext(null, userPermissions);
+        using var context = new UITestContext(null, null, userPermissions);
 
         var view = context.Render<Permission_AuthorizeView>(p => p
             .Add(v => v.Permissions, "Books.Edit,Books.Delete")

@@ -14,7 +14,7 @@ namespace Oblalix.Web.UI.Tests;
 /// </summary>
 public class UITestContext : BunitContext
 {
-    public UITestContext(Dictionary<string, string> settings = null, params string[] permissions)
+    public UITestContext(Dictionary<string, string> settings = null, Action<IServiceCollection> services = null, params string[] permissions)
     {
         var configuration = new ConfigurationBuilder()
             .AddInMemoryCollection(new Dictionary<string, string> { ["Abp:Telemetry:IsEnabled"] = "false" })
@@ -25,6 +25,7 @@ public class UITestContext : BunitContext
         Services.AddCascadingAuthenticationState();
         Services.RemoveAll<IAuthorizationService>(); // bUnit's placeholder; the module registers the real one
         Services.AddSingleton<AuthenticationStateProvider>(new UserStateProvider(permissions));
+        services?.Invoke(Services);
         Application = AbpApplicationFactory.Create<UIModule>(Services);
         Application.Initialize(Services);
         JSInterop.Mode = JSRuntimeMode.Loose;
@@ -32,6 +33,8 @@ public class UITestContext : BunitContext
     }
 
     public IAbpApplicationWithExternalServiceProvider Application { get; }
+
+    public T Get<T>() => ((IServiceProvider)Services).GetRequiredService<T>();
 
     private class UserStateProvider(string[] permissions) : AuthenticationStateProvider
     {
