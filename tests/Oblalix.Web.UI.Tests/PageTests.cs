@@ -5,10 +5,10 @@ namespace Oblalix.Web.UI.Tests;
 
 public class PageTests
 {
-    private static (UITestContext, ItemService) Host(int count, Dictionary<string, string> settings = null, params string[] permissions)
+    internal static (UITestContext, ItemService) Host(int count, Dictionary<string, string> settings = null, Action<IServiceCollection> services = null, params string[] permissions)
     {
         var service = new ItemService(count);
-        return (new UITestContext(settings, s => s.AddSingleton<IItemService>(service), permissions), service);
+        return (new UITestContext(settings, s => { s.AddSingleton<IItemService>(service); services?.Invoke(s); }, permissions), service);
     }
 
     [Fact]
@@ -79,7 +79,7 @@ public class PageTests
     [InlineData("true", new string[0], true, true)]
     public void Permission_flags_come_from_the_policies_unless_all_is_allowed(string allowAll, string[] permissions, bool create, bool delete)
     {
-        var (context, _) = Host(1, new() { ["AllowAnonymousAll"] = allowAll }, permissions);
+        var (context, _) = Host(1, new() { ["AllowAnonymousAll"] = allowAll }, permissions: permissions);
         using var _ = context;
 
         var page = context.Render<ItemsPage>();

@@ -1,3 +1,5 @@
+using System.Text;
+using AntDesign.TableModels;
 using Microsoft.AspNetCore.Components.Web;
 using Oblalix.Http.AbpExtensions;
 using Oblalix.Web.AntUI;
@@ -10,6 +12,12 @@ public class Item : IEntityDto<Guid>
     public Guid Id { get; set; } = Guid.NewGuid();
 
     public string Name { get; set; }
+
+    public int Rank { get; set; }
+}
+
+public class ItemInput : Item
+{
 }
 
 public class ItemListInput : IPagedAndSortedResultRequest, IKeywordLookupInput
@@ -37,8 +45,13 @@ public class ItemService(int count) : IItemService
 {
     public List<Item> Items { get; } = Enumerable.Range(1, count).Select(i => new Item { Name = $"item{i:00}" }).ToList();
 
+    public ItemListInput LastInput { get; private set; }
+
+    public string ImportedPath { get; private set; }
+
     public Task<PagedResultDto<Item>> GetListAsync(ItemListInput input)
     {
+        LastInput = input;
         var found = Items.Where(i => input.Filter is null || i.Name.Contains(input.Filter)).ToList();
         return Task.FromResult(new PagedResultDto<Item>(found.Count, found.Skip(input.SkipCount).Take(input.MaxResultCount).ToList()));
     }
@@ -51,17 +64,26 @@ public class ItemService(int count) : IItemService
 
     public Task<OptionalResult<Item>> GetUpdateInputAsync(Guid id) => throw new NotSupportedException();
 
-    public Task<Item> CloneItemAsync(Guid id) => throw new NotSupportedException();
+    public async Task<Item> CloneItemAsync(Guid id)
+    {
+        var clone = new Item { Name = (await GetAsync(id)).Name + "-copy" };
+        Items.Add(clone);
+        return clone;
+    }
 
-    public Task CreateManyDataAsync(IEnumerable<Item> items) => throw new NotSupportedException();
+    public async Task CreateManyDataAsync(IEnumerable<Item> items) => Items.AddRange(items);
 
-    public Task CreateManyItemAsync(IEnumerable<Item> items) => throw new NotSupportedException();
+    public async Task CreateManyItemAsync(IEnumerable<Item> items) => Items.AddRange(items);
 
-    public Task<byte[]> DownloadExcelAsync(ItemListInput input, string fileName, bool isDownloadTempate = false) => throw new NotSupportedException();
+    public async Task<byte[]> DownloadExcelAsync(ItemListInput input, string fileName, bool isDownloadTempate = false) => Encoding.UTF8.GetBytes(fileName);
 
-    public Task<byte[]> DownloadExcelTemplateAsync() => throw new NotSupportedException();
+    public async Task<byte[]> DownloadExcelTemplateAsync() => [1, 2, 3];
 
-    public Task ImportExcelAsync(string filePath) => throw new NotSupportedException();
+    public async Task ImportExcelAsync(string filePath)
+    {
+        ImportedPath = filePath;
+        Items.Add(new Item { Name = "imported" });
+    }
 }
 
 /// <summary>
@@ -80,13 +102,18 @@ public class ItemsPage : GrudComponentBase<IItemService, Item, Item, Guid, ItemL
     protected override async Task OnInitializedAsync()
     {
         SubTitle = "条目";
+        AutoBreadcrumbEnabled = true;
         CreatePolicyName = "Items.Create";
         DeletePolicyName = "Items.Delete";
         await base.OnInitializedAsync();
+        await SetBreadcrumbItemsAsync();
     }
 
     protected override Task<PagedResultDto<Item>> FillPageDataAsync()
-        => AppService.GetListAsync(new ItemListInput { SkipCount = (PageIndex - 1) * PageSize, MaxResultCount = PageSize, Filter = Keyword });
+    {
+        var (sorting, predicate) = GetJointQuerysorting();
+        return AppService.GetListAsync(new ItemListInput { SkipCount = (PageIndex - 1) * PageSize, MaxResultCount = PageSize, Filter = Keyword, Sorting = sorting, Predicate = predicate });
+    }
 
     public Task Paginate(int page, int size) => PaginationChangedAsync(new PaginationEventArgs(page, size));
 
@@ -96,15 +123,54 @@ public class ItemsPage : GrudComponentBase<IItemService, Item, Item, Guid, ItemL
 
     public Task Reload() => LoadDataAsync(true);
 
-    public static string KeywordPredicate(string keyword) => OldItemsPage.ContainsOr(keyword);
+    public Task Change(QueryModel<Item> query) => OnChange(query);
+
+    public Task ShiftDelete(Guid id) => DeleteItemAsync(new MouseEventArgs { ShiftKey = true }, id);
+
+    public Task Clone(Guid id) => CloneItemAsync(id);
+
+    public Task Export() => ExportToExcelAsync("条目");
+
+    public Task DownloadTemplate() => DownloadExcelTemplateAsync("条目");
+
+    public Task Import(UploadInfo info) => ImportFromExcelAsync(info);
+
+    public Task Run(Func<Task> action) => TryCatchAsync(action);
+
+    public List<BreadcrumbModel> Breadcrumbs => BreadcrumbItems;
+
+    public ModalRef<ExpandInputOption<Item>> Dialog(Item input) => BuildDialog<Item, ItemForm>(BuildModalOptions(), input);
+
+    public Task<DrawerRef<ExpandInputOption<Item>>> Drawer(Item input) => BuildDrawer<Item, ItemDrawerForm>(BuildDrawerOptions(), input);
 }
 
 /// <summary>
 /// A user's page on the older CRUD base.
 /// </summary>
-public class OldItemsPage : GrudComponentBase<IItemService, Item, Item, Guid, ItemListInput, Item>
+public class OldItemsPage : GrudComponentBase<IItemService, Item, Item, Guid, ItemListInput, ItemInput>
 {
-    protected override Task<PagedResultDto<Item>> FillPageDataAsync() => throw new NotSupportedException();
+    protected override async Task OnInitializedAsync()
+    {
+        SortPredicates = ["Rank asc"];
+        FilterPredicates = ["Name != null"];
+        await base.OnInitializedAsync();
+    }
+
+    protected override Task<PagedResultDto<Item>> FillPageDataAsync()
+    {
+        var (sorting, predicate) = GetJointQuerysorting();
+        return AppService.GetListAsync(new ItemListInput { SkipCount = (PageIndex - 1) * PageSize, MaxResultCount = PageSize, Sorting = sorting, Predicate = predicate });
+    }
+
+    public Task Change(QueryModel<Item> query) => OnChange(query);
+
+    public Task Imitate(List<Item> items) => ImitateDataAsync(items, items.Count);
+
+    public Task Imitate(List<ItemInput> inputs) => ImitateDataAsync(inputs, inputs.Count);
+
+    public Task<ItemInput> UpdateInput(Guid id) => GetUpdateDto(id);
+
+    public Task<string> Push(string payload) => PushDataAsync(payload);
 
     public static string ContainsOr(string keyword) => BuildContainsOrPredicate(keyword, "Name", "Code");
 }
@@ -135,4 +201,14 @@ public class ItemDetailPage : EditComponentBase<IItemService, Item>
 /// </summary>
 public class ItemForm : CreateUpdateComponentBase<Item>
 {
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
+        => builder.AddContent(0, "form of " + Options.MasterData.Name);
+}
+
+/// <summary>
+/// A user's drawer form: it submits only a named item.
+/// </summary>
+public class ItemDrawerForm : ItemForm, IFeedbackDrawerForm
+{
+    public async Task<bool> SubmitAsync() => !string.IsNullOrEmpty(Options.MasterData.Name);
 }
