@@ -261,7 +261,7 @@ namespace Oblalix.Web.AntUI
         protected virtual async Task<string> PushDataAsync(string payload)
         {
  
-            string re = payload;
+            string re = null;
             await TryCatchAsync(async () =>
             {
                 var client = HttpClientFactory.CreateClient("sqd");
@@ -282,7 +282,10 @@ namespace Oblalix.Web.AntUI
                 return;
             });
 
-            await SuccessMessageAsync(re);
+            if (re != null)
+            {
+                await SuccessMessageAsync(re);
+            }
             return re;
         }
         #endregion

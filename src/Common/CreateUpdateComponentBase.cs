@@ -15,6 +15,16 @@ public class CreateUpdateComponentBase<TCreateInput, TExtraInput> : CreateUpdate
     /// </summary>
     [Parameter]
     public virtual ExpandInputOption<TCreateInput, TExtraInput> ExtraModels { get; set; }
+
+    /// <summary>
+    /// ExtraFeedbackComponent hands over only ExtraModels, so the required Options is filled from
+    /// its entity and edit state.
+    /// </summary>
+    protected override void OnParametersSet()
+    {
+        Options ??= ExtraModels is null ? null : new() { MasterData = ExtraModels.MasterData, IsEdit = ExtraModels.IsEdit };
+        base.OnParametersSet();
+    }
 }
 
 

@@ -51,9 +51,9 @@ public class PageTotalCount : ComponentBase
         // DefaultValue only seeds the selection; changing PageSize after the first render does not
         // move the picker.
         __builder.AddComponentParameter(9, "DefaultValue", PageSize);
-        // The picked label is only stored in PageSizeStr for display below; OnPageSize is never
-        // invoked, so the parent is not told of the change.
-        __builder.AddComponentParameter(10, "OnSelectedItemChanged", EventCallback.Factory.Create(this, (string item) => { PageSizeStr = item; }));
+        // The picked label is stored in PageSizeStr for display below and handed to OnPageSize,
+        // so the parent is told of the change.
+        __builder.AddComponentParameter(10, "OnSelectedItemChanged", EventCallback.Factory.Create(this, (string item) => { PageSizeStr = item; OnPageSize?.Invoke(item); }));
         __builder.AddComponentParameter(11, "Style", "width: 80px;");
         __builder.AddAttribute(12, "SelectOptions", (RenderFragment)((__builder2) =>
         {
@@ -64,6 +64,7 @@ public class PageTotalCount : ComponentBase
                 __builder2.OpenComponent<SelectOption<int, string>>(13);
                 __builder2.AddComponentParameter(14, "Label", item.ToString());
                 __builder2.AddComponentParameter(15, "Value", item);
+                __builder2.AddComponentParameter(16, "Item", item.ToString());
                 __builder2.CloseComponent();
             }
         }));

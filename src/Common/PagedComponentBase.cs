@@ -267,13 +267,13 @@ public abstract class PagedComponentBase<TService, TDto> : AppComponentBase<TSer
 
         Result = await FillPageDataAsync();
 
-        // If the current page starts exactly at the total count, e.g. 20 items with size 10 on
-        // page 3 after deletions, it is empty, so the load steps back to page 2 and reloads. Going
-        // back is limited by TotalCount != 0 and stops at the first non-empty page.
+        // If the current page starts at or past the total count, e.g. 20 items with size 10 on
+        // page 3 after deletions, it is empty, so the load steps back to the last page and reloads.
+        // Going back is limited by TotalCount != 0.
         if (Result.TotalCount != 0
-            && (Result.TotalCount == PageSize * (PageIndex - 1)))
+            && (Result.TotalCount <= PageSize * (PageIndex - 1)))
         {
-            PageIndex -= 1;
+            PageIndex = (int)((Result.TotalCount - 1) / PageSize) + 1;
             await LoadDataAsync(showLoading);
             return;
         }
@@ -362,6 +362,9 @@ public abstract class PagedComponentBase<TService, TDto> : AppComponentBase<TSer
     /// <returns></returns>
     protected async Task OnChange(QueryModel<TDto> queryModel)
     {
+        var oldSorting = Sorting;
+        var oldFilter = Filter;
+
         #region 排序条件处理
 
         var sortCondition = new List<string>();
@@ -374,10 +377,14 @@ public abstract class PagedComponentBase<TService, TDto> : AppComponentBase<TSer
                 sortCondition.Add(sortModel.FieldName + " " + (sortModel.Sort == "descend" ? "desc" : "asc"));
             }
         }
-        // With no active sort the previous Sorting is kept rather than cleared.
+        // With no active sort Sorting is cleared.
         if (sortCondition.Count != 0)
         {
             Sorting = sortCondition.JoinAsString(", ");
+        }
+        else
+        {
+            Sorting = string.Empty;
         }
 
         #endregion
@@ -404,11 +411,18 @@ public abstract class PagedComponentBase<TService, TDto> : AppComponentBase<TSer
                         formatFiltValue = filter.Value.ToString();
 
                         // Non-numeric values are quoted as string literals with backslashes and
-                        // quotes escaped, e.g. a"b becomes "a\"b"; int and double stay unquoted.
+                        // quotes escaped, e.g. a"b becomes "a\"b"; int, long, double, decimal and
+                        // bool stay unquoted.
                         if (!(filterModel is FilterModel<int>)
                             && !(filterModel is FilterModel<int?>)
+                            && !(filterModel is FilterModel<long>)
+                            && !(filterModel is FilterModel<long?>)
                             && !(filterModel is FilterModel<double>)
-                            && !(filterModel is FilterModel<double?>))
+                            && !(filterModel is FilterModel<double?>)
+                            && !(filterModel is FilterModel<decimal>)
+                            && !(filterModel is FilterModel<decimal?>)
+                            && !(filterModel is FilterModel<bool>)
+                            && !(filterModel is FilterModel<bool?>))
                         {
                             formatFiltValue = formatFiltValue.Replace("\\", "\\\\").Replace("\"", "\\\"");
                             formatFiltValue = $"\"{formatFiltValue}\"";
@@ -443,8 +457,7 @@ public abstract class PagedComponentBase<TService, TDto> : AppComponentBase<TSer
                             filtCompare = string.Format("<= {0}", formatFiltValue);
                             break;
                         case TableFilterCompareOperator.Condition:
-                            // Emits the fixed text "== condition", not the filter value.
-                            filtCompare = string.Format("== {0}", TableFilterCompareOperator.Condition.ToString().ToLower());
+                            filtCompare = string.Format("== {0}", formatFiltValue);
                             break;
                         case TableFilterCompareOperator.NotEquals:
                             filtCompare = string.Format(".Equals({0}) == false", formatFiltValue);
@@ -474,16 +487,19 @@ public abstract class PagedComponentBase<TService, TDto> : AppComponentBase<TSer
 
         if (filterCondition.Count > 0)
         {
-            // Drops the first 4 characters, meaning the leading "and " of the first clause; a
-            // leading "or" would also cut the next character.
-            Filter = filterCondition.JoinAsString(" ").Substring(4);
+            // Drops the first clause's leading connector, "and " or "or ".
+            Filter = filterCondition.JoinAsString(" ").Substring(filterCondition[0].IndexOf(' ') + 1);
+        }
+        else
+        {
+            Filter = string.Empty;
         }
 
         #endregion
         
-        // Reloads only when a sort or filter is present, so clearing every column leaves the
-        // previous Filter and Sorting in effect with no reload.
-        if (!Sorting.IsNullOrWhiteSpace() || !Filter.IsNullOrWhiteSpace())
+        // Reloads when a sort or filter is present, or was present before this change, so clearing
+        // every column reloads the list without them.
+        if (!Sorting.IsNullOrWhiteSpace() || !Filter.IsNullOrWhiteSpace() || !oldSorting.IsNullOrWhiteSpace() || !oldFilter.IsNullOrWhiteSpace())
         {
             await LoadDataIfNeededAsync(() => LoadDataAsync(), updateState: true);
         }

@@ -46,4 +46,13 @@ public class CreateUpdateComponentBase<TCreateInput, TExtraInput> : CreateUpdate
     /// </summary>
     [Parameter]
     public virtual ExpandInputOption<TCreateInput, TExtraInput> ExtraModels { get; set; } = null!;
+
+    /// <summary>
+    /// 由 ExtraFeedbackComponent 承载时只传入 ExtraModels：以其中的实体与编辑状态补齐必需的 Options。
+    /// </summary>
+    protected override void OnParametersSet()
+    {
+        Options ??= ExtraModels is null ? null : new() { MasterData = ExtraModels.MasterData, IsEdit = ExtraModels.IsEdit };
+        base.OnParametersSet();
+    }
 }

@@ -51,6 +51,19 @@ public class MarkdownEditor : ComponentBase, IAsyncDisposable
         builder.CloseElement();
     }
 
+    /// <summary>
+    /// 父组件在首次渲染后改变 Value（如异步加载数据后）时，把新内容推给编辑器
+    /// </summary>
+    public override async Task SetParametersAsync(ParameterView parameters)
+    {
+        var previous = Value;
+        await base.SetParametersAsync(parameters);
+        if (_module != null && Value != previous)
+        {
+            await _module.InvokeVoidAsync("setValue", _editorId, Value ?? "");
+        }
+    }
+
     protected override async Task OnAfterRenderAsync(bool firstRender)
     {
         if (firstRender)

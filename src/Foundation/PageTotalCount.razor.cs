@@ -38,6 +38,7 @@ public class PageTotalCount: ComponentBase
 		__builder.AddComponentParameter(10, "OnSelectedItemChanged", (EventCallback<string>)EventCallback.Factory.Create(this, (Action<string>)(delegate (string item)
 		{
 			PageSizeStr = item;
+			OnPageSize?.Invoke(item);
 		})));
 		__builder.AddComponentParameter(11, "Style", (object?)"width: 80px;");
 		__builder.AddAttribute(12, "SelectOptions", (RenderFragment)delegate (RenderTreeBuilder __builder2)
@@ -47,6 +48,7 @@ public class PageTotalCount: ComponentBase
 				__builder2.OpenComponent<SelectOption<int, string>>(13);
 				__builder2.AddComponentParameter(14, "Label", (object)item.ToString());
 				__builder2.AddComponentParameter(15, "Value", (object)item);
+				__builder2.AddComponentParameter(16, "Item", (object)item.ToString());
 				__builder2.CloseComponent();
 			}
 		});

@@ -218,9 +218,9 @@ public abstract class PagedComponentBase<TService, TDto> : AppComponentBase<TSer
         }
 
         Result = await FillPageDataAsync();
-        if (Result.TotalCount != 0 && Result.TotalCount == (this.PageSize * (this.PageIndex - 1)))
+        if (Result.TotalCount != 0 && Result.TotalCount <= (this.PageSize * (this.PageIndex - 1)))
         {
-            this.PageIndex--;
+            this.PageIndex = (int)((Result.TotalCount - 1) / this.PageSize) + 1;
             await LoadDataAsync(showLoading);
         }
         else
@@ -313,6 +313,8 @@ public abstract class PagedComponentBase<TService, TDto> : AppComponentBase<TSer
     //排序、过滤
     protected async Task OnChange(QueryModel<TDto> queryModel)
     {
+        var oldSorting = Sorting;
+        var oldFilter = Filter;
         var sortPredicates = new List<string>();
         foreach (var sortModel in queryModel.SortModel)
         {
@@ -324,6 +326,10 @@ public abstract class PagedComponentBase<TService, TDto> : AppComponentBase<TSer
         if (sortPredicates.Any())
         {
             Sorting = sortPredicates.JoinAsString(", ");
+        }
+        else
+        {
+            Sorting = string.Empty;
         }
         var filterPredicates = new List<string>();
         foreach (var filterModel in queryModel.FilterModel)
@@ -339,8 +345,14 @@ public abstract class PagedComponentBase<TService, TDto> : AppComponentBase<TSer
                         val = tableFilter.Value.ToString();
                         if (!(filterModel is FilterModel<int>
                             || filterModel is FilterModel<int?>
+                            || filterModel is FilterModel<long>
+                            || filterModel is FilterModel<long?>
                             || filterModel is FilterModel<double>
-                            || filterModel is FilterModel<double?>))
+                            || filterModel is FilterModel<double?>
+                            || filterModel is FilterModel<decimal>
+                            || filterModel is FilterModel<decimal?>
+                            || filterModel is FilterModel<bool>
+                            || filterModel is FilterModel<bool?>))
                         {
                             val = $"\"{val.Replace("\\", "\\\\").Replace("\"", "\\\"")}\"";
                         }
@@ -372,7 +384,7 @@ public abstract class PagedComponentBase<TService, TDto> : AppComponentBase<TSer
                             compare = $"<= {val}";
                             break;
                         case TableFilterCompareOperator.Condition:
-                            compare = $"== {TableFilterCompareOperator.Condition.ToString().ToLower()}";
+                            compare = $"== {val}";
                             break;
                         case TableFilterCompareOperator.NotEquals:
                             compare = $".Equals({val}) == false";
@@ -399,9 +411,13 @@ public abstract class PagedComponentBase<TService, TDto> : AppComponentBase<TSer
         }
         if (filterPredicates.Count > 0)
         {
-            Filter = filterPredicates.JoinAsString(" ").Substring(4);
+            Filter = filterPredicates.JoinAsString(" ").Substring(filterPredicates[0].IndexOf(' ') + 1);
         }
-        if (Sorting.IsNullOrWhiteSpace() is false || Filter.IsNullOrWhiteSpace() is false)
+        else
+        {
+            Filter = string.Empty;
+        }
+        if (Sorting.IsNullOrWhiteSpace() is false || Filter.IsNullOrWhiteSpace() is false || oldSorting.IsNullOrWhiteSpace() is false || oldFilter.IsNullOrWhiteSpace() is false)
         {
             await LoadDataIfNeededAsync(
                 () => LoadDataAsync(showLoading: true),   // 重新加载数据

@@ -332,11 +332,11 @@ public abstract class PagedComponentBase<TService, TDto, TKey> : AppComponentBas
         // 拉取本页数据
         Result = await FillPageDataAsync();
 
-        // 如果删除后当前页没数据，退回到前一页并重新拉取（防止页重复删除后出现空白页）
-        if (Result.TotalCount > 0 && Result.TotalCount == (PageSize * (PageIndex - 1)))
+        // 如果删除后（或页码超出）当前页没数据，退回到最后一页并重新拉取（防止出现空白页）
+        if (Result.TotalCount > 0 && Result.TotalCount <= (PageSize * (PageIndex - 1)))
         {
-            // 部分数据被删除，退回上一页重新获取数据
-            PageIndex = PageIndex - 1;
+            // 部分数据被删除，退回最后一页重新获取数据
+            PageIndex = (int)((Result.TotalCount - 1) / PageSize) + 1;
             await LoadDataAsync(showLoading);
         }
         else
@@ -437,7 +437,7 @@ public abstract class PagedComponentBase<TService, TDto, TKey> : AppComponentBas
     /// AntDesign 表格（TableFilter / 列排序 / 手动筛选条件变更）触发的通用查询回调。
     /// 1. 把表格状态转换为 API 可识别的排序字符串（如 "Name asc"）和谓词字符串
     ///    （如 "Name.Contains(\"张\") and Status == true"）。
-    /// 2. 过滤条件变化时清空已选行；排序或过滤条件非空时重新加载数据。
+    /// 2. 过滤条件变化时清空已选行；排序或过滤条件非空（或刚被清空）时重新加载数据。
     /// 表格的首次回调被忽略。
     /// </summary>
     protected async Task OnChange(QueryModel<TDto> queryModel)
@@ -448,7 +448,8 @@ public abstract class PagedComponentBase<TService, TDto, TKey> : AppComponentBas
         }
         else
         {
-            var oldFilter = Filter;
+            var oldFilter = Filter ?? string.Empty;
+            var oldSorting = Sorting;
 
             // 转换排序条件（ASC/DESC 拼接，如 "Name asc, Age desc"）
             List<string> sortList = [];
@@ -462,6 +463,10 @@ public abstract class PagedComponentBase<TService, TDto, TKey> : AppComponentBas
             if (sortList.Count != 0)
             {
                 Sorting = string.Join(", ", sortList);
+            }
+            else
+            {
+                Sorting = string.Empty;
             }
 
             // 转换过滤条件（把 AntDesign 的 filter 模型转成 API 用的动态表达式）
@@ -489,11 +494,17 @@ public abstract class PagedComponentBase<TService, TDto, TKey> : AppComponentBas
                     {
                         filterValue = filter.Value.ToString()!;
 
-                        // 非数值类型需要加引号，让 API 端按字符串字面值解析
+                        // 非数值、非布尔类型需要加引号，让 API 端按字符串字面值解析
                         if (item is not FilterModel<int> and not
                             FilterModel<int?> and not
+                            FilterModel<long> and not
+                            FilterModel<long?> and not
                             FilterModel<double> and not
-                            FilterModel<double?>)
+                            FilterModel<double?> and not
+                            FilterModel<decimal> and not
+                            FilterModel<decimal?> and not
+                            FilterModel<bool> and not
+                            FilterModel<bool?>)
                         {
                             filterValue = string.Format("\"{0}\"", filterValue.Replace("\\", "\\\\").Replace("\"", "\\\""));
                         }
@@ -527,7 +538,7 @@ public abstract class PagedComponentBase<TService, TDto, TKey> : AppComponentBas
                             filterPattern = $"<= {filterValue}";
                             break;
                         case TableFilterCompareOperator.Condition:
-                            filterPattern = $"== {TableFilterCompareOperator.Condition.ToString().ToLower()}";
+                            filterPattern = $"== {filterValue}";
                             break;
                         case TableFilterCompareOperator.NotEquals:
                             filterPattern = $".Equals({filterValue}) == false";
@@ -555,8 +566,12 @@ public abstract class PagedComponentBase<TService, TDto, TKey> : AppComponentBas
 
             if (filterList.Count > 0)
             {
-                // 拼接完整的动态过滤表达式
-                Filter = string.Join(" ", filterList).Substring("and".Length + 1);
+                // 拼接完整的动态过滤表达式（去掉首个条件前的 and / or）
+                Filter = string.Join(" ", filterList).Substring(filterList[0].IndexOf(' ') + 1);
+            }
+            else
+            {
+                Filter = string.Empty;
             }
 
             // 过滤条件变化时清空跨页已选项
@@ -565,7 +580,8 @@ public abstract class PagedComponentBase<TService, TDto, TKey> : AppComponentBas
                 SelectionStore.Reset();
             }
 
-            if (!(Sorting.IsNullOrWhiteSpace() && Filter.IsNullOrWhiteSpace()))
+            // 排序或过滤条件非空，或刚被清空时重新加载
+            if (!(Sorting.IsNullOrWhiteSpace() && Filter.IsNullOrWhiteSpace() && oldSorting.IsNullOrWhiteSpace() && oldFilter.IsNullOrWhiteSpace()))
             {
                 await LoadDataIfNeededAsync(() => LoadDataAsync(true));
             }

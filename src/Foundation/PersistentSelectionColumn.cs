@@ -48,7 +48,7 @@ public class PersistentSelectionColumn<TItem, TKey> : ColumnBase where TItem : c
         if (selected)
             Store.AddRange(SelectableItems);
         else
-            Store.RemoveRange(Items);
+            Store.RemoveRange(SelectableItems);
     }
 
     private void OnItemCheckedChange(bool selected)

@@ -57,6 +57,20 @@ public class MarkdownEditor : ComponentBase, IAsyncDisposable
         builder.CloseElement();
     }
 
+    /// <summary>
+    /// A Value that the parent changes after the first render, e.g. once its data has loaded, is
+    /// pushed into the editor; the editor's own edits arrive back unchanged and are not sent again.
+    /// </summary>
+    public override async Task SetParametersAsync(ParameterView parameters)
+    {
+        var previous = Value;
+        await base.SetParametersAsync(parameters);
+        if (_module is not null && Value != previous)
+        {
+            await _module.InvokeVoidAsync("setValue", _editorId, Value ?? "");
+        }
+    }
+
     protected override async Task OnAfterRenderAsync(bool firstRender)
     {
         if (firstRender)
@@ -66,8 +80,8 @@ public class MarkdownEditor : ComponentBase, IAsyncDisposable
             _dotNetRef = DotNetObjectReference.Create(this);
             _module = await JSRuntime.InvokeAsync<IJSObjectReference>(
                 "import", "./_content/Oblalix.Web.UI/Components/Editors/MarkdownEditor.razor.js");
-            // Value, Placeholder and AutoSave reach the script only here, on the first render; a
-            // null Value is sent as an empty string.
+            // Placeholder and AutoSave reach the script only here, on the first render, and Value
+            // later through SetParametersAsync; a null Value is sent as an empty string.
             await _module.InvokeVoidAsync("initialize", _editorId, _editorContainer, Value ?? "", Placeholder, _dotNetRef, new { autoSave = AutoSave });
         }
     }

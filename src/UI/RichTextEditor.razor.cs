@@ -50,6 +50,20 @@ public class RichTextEditor : ComponentBase, IAsyncDisposable
         builder.CloseElement();
     }
 
+    /// <summary>
+    /// A Value that the parent changes after the first render, e.g. once its data has loaded, is
+    /// pushed into the editor; the editor's own edits arrive back unchanged and are not sent again.
+    /// </summary>
+    public override async Task SetParametersAsync(ParameterView parameters)
+    {
+        var previous = Value;
+        await base.SetParametersAsync(parameters);
+        if (_module is not null && Value != previous)
+        {
+            await _module.InvokeVoidAsync("setValue", _editorId, Value ?? "");
+        }
+    }
+
     protected override async Task OnAfterRenderAsync(bool firstRender)
     {
         if (firstRender)

@@ -13,6 +13,7 @@ public class ComponentTests
         using var context = new UITestContext();
         context.JSInterop.Setup<AntDesign.JsInterop.DomRect>("AntDesign.interop.domInfoHelper.getBoundingClientRect", _ => true).SetResult(new());
         var reloaded = 0;
+        var pageSize = "";
 
         var page = context.Render(b =>
         {
@@ -30,6 +31,7 @@ public class ComponentTests
             b.AddComponentParameter(8, "Total", 128L);
             b.AddComponentParameter(9, "PageSize", 20);
             b.AddComponentParameter(10, "PageSizeItems", new[] { 10, 20 });
+            b.AddComponentParameter(14, "OnPageSize", (Action<string>)(size => pageSize = size));
             b.CloseComponent();
             b.OpenComponent<LoadErrorPanel>(11);
             b.AddComponentParameter(12, "Message", "加载失败");
@@ -37,12 +39,14 @@ public class ComponentTests
             b.CloseComponent();
         });
         page.Find(".load-error-panel button").Click();
+        page.Find(".table-total .ant-select-item-option[aria-label='10']").Click();
 
         Assert.Equal("条目-应用", page.Find("title").TextContent);
         Assert.NotNull(page.Find("meta[name=description][content=条目列表]"));
         Assert.NotNull(page.Find("meta[name=robots][content=noindex]"));
         Assert.Equal([("首页", "/"), ("条目", null)], page.FindAll(".ant-breadcrumb-link").Select(l => (l.TextContent.Trim(), l.QuerySelector("a")?.GetAttribute("href"))));
         Assert.Contains("共 128 条记录，每页显示", page.Find(".table-total").TextContent);
+        Assert.Equal("10", pageSize);
         Assert.Contains("加载失败", page.Find(".load-error-panel").TextContent);
         Assert.Equal(1, reloaded);
     }

@@ -42,6 +42,20 @@ public class DialogTests
     }
 
     [Fact]
+    public async Task Dialog_hosts_a_form_with_extra_data_through_ExtraFeedbackComponent()
+    {
+        var (context, _) = PageTests.Host(0);
+        using var __ = context;
+        var container = context.Render<AntContainer>();
+        var extra = new ExpandInputOption<Item, string> { MasterData = new Item { Name = "条目" }, ExtraData1 = "附加" };
+
+        await container.InvokeAsync(() => context.Get<ModalService>()
+            .CreateModal<ExtraFeedbackComponent<ExpandInputOption<Item, string>, ItemExtraForm>, ExpandInputOption<Item, string>, ExpandInputOption<Item, string>>(new ModalOptions(), extra));
+
+        container.WaitForAssertion(() => Assert.Contains("form of 条目 with 附加", container.Markup));
+    }
+
+    [Fact]
     public async Task Drawer_shows_the_option_labels_and_closes_with_the_options_only_when_the_form_submits()
     {
         var (context, _) = PageTests.Host(0);

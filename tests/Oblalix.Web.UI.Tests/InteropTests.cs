@@ -33,11 +33,17 @@ public class InteropTests
 
         var editor = context.Render<Oblalix.Web.UI.MarkdownEditor>(p => p
             .Add(e => e.Value, bound).Add(e => e.ValueChanged, value => bound = value));
-        context.Render<Oblalix.Web.Foundation.MarkdownEditor>();
+        var older = context.Render<Oblalix.Web.Foundation.MarkdownEditor>();
         await editor.InvokeAsync(() => editor.Instance.OnContentChanged("# edited"));
 
         Assert.Equal("# title", module.VerifyInvoke("initialize", 2)[0].Arguments[2]);
         Assert.Equal("# edited", bound);
+
+        editor.Render(p => p.Add(e => e.Value, "# edited"));
+        module.VerifyNotInvoke("setValue");
+        editor.Render(p => p.Add(e => e.Value, "# title"));
+        older.Render(p => p.Add(e => e.Value, "# loaded"));
+        Assert.Equal(["# title", "# loaded"], module.Invocations["setValue"].Select(i => i.Arguments[1]));
     }
 
     [Fact]
@@ -49,11 +55,17 @@ public class InteropTests
 
         var editor = context.Render<Oblalix.Web.UI.RichTextEditor>(p => p
             .Add(e => e.Value, bound).Add(e => e.ValueChanged, value => bound = value));
-        context.Render<Oblalix.Web.Foundation.RichTextEditor>();
+        var older = context.Render<Oblalix.Web.Foundation.RichTextEditor>();
         await editor.InvokeAsync(() => editor.Instance.OnContentChanged("<p>b</p>"));
 
         Assert.Equal("<p>a</p>", module.VerifyInvoke("initialize", 2)[0].Arguments[2]);
         Assert.Equal("<p>b</p>", bound);
+
+        editor.Render(p => p.Add(e => e.Value, "<p>b</p>"));
+        module.VerifyNotInvoke("setValue");
+        editor.Render(p => p.Add(e => e.Value, "<p>a</p>"));
+        older.Render(p => p.Add(e => e.Value, "<p>loaded</p>"));
+        Assert.Equal(["<p>a</p>", "<p>loaded</p>"], module.Invocations["setValue"].Select(i => i.Arguments[1]));
     }
 
     [Theory]

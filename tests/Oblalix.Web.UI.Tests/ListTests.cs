@@ -8,7 +8,7 @@ namespace Oblalix.Web.UI.Tests;
 public class ListTests
 {
     private static QueryModel<Item> Query(string sortField, params ITableFilterModel[] filters)
-        => new(1, 8, 0, [new SortModel<string>(0, 1, sortField, SortDirection.Descending)], filters);
+        => new(1, 8, 0, sortField is null ? [] : [new SortModel<string>(0, 1, sortField, SortDirection.Descending)], filters);
 
     private static TableFilter Filter(object value, TableFilterCompareOperator compare, TableFilterCondition condition = TableFilterCondition.And)
         => new(null, value, true, compare, condition);
@@ -31,6 +31,13 @@ public class ListTests
         Assert.Equal("Name desc", service.LastInput.Sorting);
         Assert.Equal("Name.Contains(\"a\\\"b\\\\c\") and Name== null or Rank> 5", service.LastInput.Predicate);
         Assert.Equal(0, page.Instance.Selection.Count);
+
+        await page.InvokeAsync(() => page.Instance.Change(Query(null,
+            new FilterModel<long>(0, "Rank", null, [Filter(5L, TableFilterCompareOperator.Equals, TableFilterCondition.Or), Filter(3L, TableFilterCompareOperator.Condition)], TableFilterType.FieldType))));
+        Assert.Equal(("", "Rank.Equals(5) and Rank== 3"), (service.LastInput.Sorting, service.LastInput.Predicate));
+
+        await page.InvokeAsync(() => page.Instance.Change(Query(null)));
+        Assert.Equal(("", ""), (service.LastInput.Sorting, service.LastInput.Predicate));
     }
 
     [Fact]
@@ -45,5 +52,12 @@ public class ListTests
             new FilterModel<string>(0, "Name", null, [Filter("it", TableFilterCompareOperator.StartsWith)], TableFilterType.FieldType))));
 
         Assert.Equal(("Name desc", "Name != null and Name.StartsWith(\"it\")"), (service.LastInput.Sorting, service.LastInput.Predicate));
+
+        await page.InvokeAsync(() => page.Instance.Change(Query(null,
+            new FilterModel<int>(0, "Rank", null, [Filter(3, TableFilterCompareOperator.Condition, TableFilterCondition.Or)], TableFilterType.FieldType))));
+        Assert.Equal(("Rank asc", "Name != null and Rank== 3"), (service.LastInput.Sorting, service.LastInput.Predicate));
+
+        await page.InvokeAsync(() => page.Instance.Change(Query(null)));
+        Assert.Equal(("Rank asc", "Name != null"), (service.LastInput.Sorting, service.LastInput.Predicate));
     }
 }

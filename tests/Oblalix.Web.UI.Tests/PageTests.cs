@@ -37,6 +37,11 @@ public class PageTests
         await page.InvokeAsync(() => page.Instance.Reload());
 
         Assert.Equal("item09", page.Instance.Page.Items[0].Name);
+
+        service.Items.RemoveRange(0, 9);
+        await page.InvokeAsync(() => page.Instance.Reload());
+
+        Assert.Equal("item10", page.Instance.Page.Items[0].Name);
     }
 
     [Fact]

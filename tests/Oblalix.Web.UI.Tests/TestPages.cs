@@ -206,6 +206,15 @@ public class ItemForm : CreateUpdateComponentBase<Item>
 }
 
 /// <summary>
+/// A user's form with extra data, hosted through ExtraFeedbackComponent.
+/// </summary>
+public class ItemExtraForm : CreateUpdateComponentBase<Item, string>
+{
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
+        => builder.AddContent(0, $"form of {Options.MasterData.Name} with {ExtraModels.ExtraData1}");
+}
+
+/// <summary>
 /// A user's drawer form: it submits only a named item.
 /// </summary>
 public class ItemDrawerForm : ItemForm, IFeedbackDrawerForm

@@ -1,4 +1,5 @@
-// Markdown editor: the textarea itself edits the Markdown and reports each edit to OnContentChanged.
+// Markdown editor: the textarea itself edits the Markdown, reports each edit to OnContentChanged and
+// shows a Value the page sets later through setValue.
 // With autoSave, the draft is kept in localStorage for the page and restored into an empty editor.
 const editors = new Map();
 
@@ -25,5 +26,12 @@ export function destroy(id) {
     if (editor) {
         editor.element.removeEventListener('input', editor.onInput);
         editors.delete(id);
+    }
+}
+
+export function setValue(id, value) {
+    const editor = editors.get(id);
+    if (editor) {
+        editor.element.value = value;
     }
 }

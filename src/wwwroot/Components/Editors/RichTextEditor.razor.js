@@ -1,4 +1,5 @@
-// Rich-text editor: a content-editable div that reports its HTML to OnContentChanged on each edit.
+// Rich-text editor: a content-editable div that reports its HTML to OnContentChanged on each edit and
+// shows a Value the page sets later through setValue.
 const editors = new Map();
 
 export function initialize(id, element, value, placeholder, dotNetRef) {
@@ -16,5 +17,12 @@ export function destroy(id) {
         editor.element.removeEventListener('input', editor.onInput);
         editor.element.contentEditable = 'false';
         editors.delete(id);
+    }
+}
+
+export function setValue(id, value) {
+    const editor = editors.get(id);
+    if (editor) {
+        editor.element.innerHTML = value;
     }
 }
