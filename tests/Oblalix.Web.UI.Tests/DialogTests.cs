@@ -52,7 +52,7 @@ public class DialogTests
         await container.InvokeAsync(() => context.Get<ModalService>()
             .CreateModal<ExtraFeedbackComponent<ExpandInputOption<Item, string>, ItemExtraForm>, ExpandInputOption<Item, string>, ExpandInputOption<Item, string>>(new ModalOptions(), extra));
 
-        container.WaitForAssertion(() => Assert.Contains("form of 条目 with 附加", container.Markup));
+        await container.WaitForAssertionAsync(() => Assert.Contains("form of 条目 with 附加", container.Markup));
     }
 
     [Fact]
