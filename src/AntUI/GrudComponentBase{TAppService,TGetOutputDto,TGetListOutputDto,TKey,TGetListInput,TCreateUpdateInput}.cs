@@ -292,7 +292,7 @@ namespace Oblalix.Web.AntUI
 
         protected static string EscapePredicateValue(string value)
         {
-            // Phase-1 supports only double-quoted string literals in Predicate expressions.
+            // Predicate expressions support only double-quoted string literals.
             // Escape backslash and double quote only; keep the rest unchanged.
             return value
                 .Replace("\\", "\\\\")
