@@ -19,12 +19,12 @@ public class ExtraFeedbackComponent<TData, TComponent> : RawFeedbackComponent<TD
     /// </summary>
     private Dictionary<string, object> parameters = new Dictionary<string, object>();
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenComponent<DynamicComponent>(0);
-        __builder.AddComponentParameter(1, "Type", typeof(TComponent));
-        __builder.AddComponentParameter(2, "Parameters", (IDictionary<string, object>)parameters);
-        __builder.CloseComponent();
+        builder.OpenComponent<DynamicComponent>(0);
+        builder.AddComponentParameter(1, "Type", typeof(TComponent));
+        builder.AddComponentParameter(2, "Parameters", (IDictionary<string, object>)parameters);
+        builder.CloseComponent();
     }
 
     protected override async Task OnInitializedAsync()

@@ -33,49 +33,49 @@ public class PageTotalCount : ComponentBase
     /// <summary>
     /// Renders "共 {Total} 条记录，每页显示", then a size picker, then the text of the last picked option.
     /// </summary>
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "span");
-        __builder.AddAttribute(1, "class", "table-total");
-        __builder.AddAttribute(2, "id", id);
+        builder.OpenElement(0, "span");
+        builder.AddAttribute(1, "class", "table-total");
+        builder.AddAttribute(2, "id", id);
 
-        __builder.OpenElement(3, "span");
-        __builder.AddMarkupContent(4, "共 ");
+        builder.OpenElement(3, "span");
+        builder.AddMarkupContent(4, "共 ");
         // Total is a long, so counts above int range still display unchanged.
-        __builder.AddContent(5, Total);
-        __builder.AddMarkupContent(6, " 条记录，每页显示");
-        __builder.CloseElement();
-        __builder.AddMarkupContent(7, "\n    ");
+        builder.AddContent(5, Total);
+        builder.AddMarkupContent(6, " 条记录，每页显示");
+        builder.CloseElement();
+        builder.AddMarkupContent(7, "\n    ");
 
-        __builder.OpenComponent<Select<int, string>>(8);
+        builder.OpenComponent<Select<int, string>>(8);
         // DefaultValue only seeds the selection; changing PageSize after the first render does not
         // move the picker.
-        __builder.AddComponentParameter(9, "DefaultValue", PageSize);
+        builder.AddComponentParameter(9, "DefaultValue", PageSize);
         // The picked label is stored in PageSizeStr for display below and handed to OnPageSize,
         // so the parent is told of the change.
-        __builder.AddComponentParameter(10, "OnSelectedItemChanged", EventCallback.Factory.Create(this, (string item) => { PageSizeStr = item; OnPageSize?.Invoke(item); }));
-        __builder.AddComponentParameter(11, "Style", "width: 80px;");
-        __builder.AddAttribute(12, "SelectOptions", (RenderFragment)((__builder2) =>
+        builder.AddComponentParameter(10, "OnSelectedItemChanged", EventCallback.Factory.Create(this, (string item) => { PageSizeStr = item; OnPageSize?.Invoke(item); }));
+        builder.AddComponentParameter(11, "Style", "width: 80px;");
+        builder.AddAttribute(12, "SelectOptions", (RenderFragment)((optionsBuilder) =>
         {
             // PageSizeItems must be set; a null array throws here, while an empty one leaves the
             // picker with no options.
             foreach (var item in PageSizeItems)
             {
-                __builder2.OpenComponent<SelectOption<int, string>>(13);
-                __builder2.AddComponentParameter(14, "Label", item.ToString());
-                __builder2.AddComponentParameter(15, "Value", item);
-                __builder2.AddComponentParameter(16, "Item", item.ToString());
-                __builder2.CloseComponent();
+                optionsBuilder.OpenComponent<SelectOption<int, string>>(13);
+                optionsBuilder.AddComponentParameter(14, "Label", item.ToString());
+                optionsBuilder.AddComponentParameter(15, "Value", item);
+                optionsBuilder.AddComponentParameter(16, "Item", item.ToString());
+                optionsBuilder.CloseComponent();
             }
         }));
-        __builder.CloseComponent();
+        builder.CloseComponent();
 
-        __builder.AddMarkupContent(16, "\n    ");
-        __builder.AddMarkupContent(17, "<span>条记录</span>\n    ");
-        __builder.OpenElement(18, "span");
-        __builder.AddContent(19, PageSizeStr);
-        __builder.CloseElement();
-        __builder.CloseElement();
+        builder.AddMarkupContent(16, "\n    ");
+        builder.AddMarkupContent(17, "<span>条记录</span>\n    ");
+        builder.OpenElement(18, "span");
+        builder.AddContent(19, PageSizeStr);
+        builder.CloseElement();
+        builder.CloseElement();
     }
 
     protected override void OnInitialized()

@@ -54,25 +54,25 @@ public class CopyTextButton : AbpComponentBase
         }
     }
 
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "button");
-        __builder.AddAttribute(1, "type", "button");
-        __builder.AddAttribute(2, "class", "copy-text-btn");
-        __builder.AddAttribute(3, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, CopyAsync));
-        __builder.AddAttribute(4, "title", L["Action:Copy"]);
-        __builder.AddAttribute(5, "b-4ptwteubms");
-        __builder.AddMarkupContent(6, "<svg class=\"copy-text-icon\" width=\"12\" height=\"12\" viewBox=\"0 0 24 24\" fill=\"none\" stroke=\"currentColor\" stroke-width=\"2\" stroke-linecap=\"round\" stroke-linejoin=\"round\" aria-hidden=\"true\" b-4ptwteubms><rect x=\"9\" y=\"9\" width=\"13\" height=\"13\" rx=\"2\" b-4ptwteubms></rect>\r\n        <path d=\"M5 15H4a2 2 0 0 1-2-2V4a2 2 0 0 1 2-2h9a2 2 0 0 1 2 2v1\" b-4ptwteubms></path></svg>");
+        builder.OpenElement(0, "button");
+        builder.AddAttribute(1, "type", "button");
+        builder.AddAttribute(2, "class", "copy-text-btn");
+        builder.AddAttribute(3, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, CopyAsync));
+        builder.AddAttribute(4, "title", L["Action:Copy"]);
+        builder.AddAttribute(5, "b-4ptwteubms");
+        builder.AddMarkupContent(6, "<svg class=\"copy-text-icon\" width=\"12\" height=\"12\" viewBox=\"0 0 24 24\" fill=\"none\" stroke=\"currentColor\" stroke-width=\"2\" stroke-linecap=\"round\" stroke-linejoin=\"round\" aria-hidden=\"true\" b-4ptwteubms><rect x=\"9\" y=\"9\" width=\"13\" height=\"13\" rx=\"2\" b-4ptwteubms></rect>\r\n        <path d=\"M5 15H4a2 2 0 0 1-2-2V4a2 2 0 0 1 2-2h9a2 2 0 0 1 2 2v1\" b-4ptwteubms></path></svg>");
 
         if (ChildContent is not null)
         {
-            __builder.AddContent(7, ChildContent);
+            builder.AddContent(7, ChildContent);
         }
         else
         {
-            __builder.AddContent(8, L["Action:Copy"]);
+            builder.AddContent(8, L["Action:Copy"]);
         }
 
-        __builder.CloseElement();
+        builder.CloseElement();
     }
 }

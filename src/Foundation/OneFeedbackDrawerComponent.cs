@@ -23,27 +23,27 @@ public class OneFeedbackDrawerComponent<TData, TComponent> : FeedbackComponent<T
 
     private DrawerRef<TData> DrawerRef => (DrawerRef<TData>)FeedbackRef;
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenComponent<DynamicComponent>(0);
-        __builder.AddComponentParameter(1, "Type", typeof(TComponent));
-        __builder.AddComponentParameter(2, "Parameters", (IDictionary<string, object>)parameters);
-        __builder.AddComponentReferenceCapture(3, component => form = (DynamicComponent)component);
-        __builder.CloseComponent();
+        builder.OpenComponent<DynamicComponent>(0);
+        builder.AddComponentParameter(1, "Type", typeof(TComponent));
+        builder.AddComponentParameter(2, "Parameters", (IDictionary<string, object>)parameters);
+        builder.AddComponentReferenceCapture(3, component => form = (DynamicComponent)component);
+        builder.CloseComponent();
 
-        __builder.OpenElement(4, "div");
-        __builder.AddAttribute(5, "style", "display: flex; justify-content: flex-end; gap: 8px; padding-top: 16px;");
-        __builder.OpenComponent<Button>(6);
-        __builder.AddComponentParameter(7, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => DrawerRef.CloseAsync()));
-        __builder.AddAttribute(8, "ChildContent", (RenderFragment)(b => b.AddContent(9, Options.CancelText)));
-        __builder.CloseComponent();
-        __builder.OpenComponent<Button>(10);
-        __builder.AddComponentParameter(11, "Type", (ButtonType?)ButtonType.Primary);
-        __builder.AddComponentParameter(12, "Loading", submitting);
-        __builder.AddComponentParameter(13, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, SubmitAsync));
-        __builder.AddAttribute(14, "ChildContent", (RenderFragment)(b => b.AddContent(15, Options.OkText)));
-        __builder.CloseComponent();
-        __builder.CloseElement();
+        builder.OpenElement(4, "div");
+        builder.AddAttribute(5, "style", "display: flex; justify-content: flex-end; gap: 8px; padding-top: 16px;");
+        builder.OpenComponent<Button>(6);
+        builder.AddComponentParameter(7, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => DrawerRef.CloseAsync()));
+        builder.AddAttribute(8, "ChildContent", (RenderFragment)(b => b.AddContent(9, Options.CancelText)));
+        builder.CloseComponent();
+        builder.OpenComponent<Button>(10);
+        builder.AddComponentParameter(11, "Type", (ButtonType?)ButtonType.Primary);
+        builder.AddComponentParameter(12, "Loading", submitting);
+        builder.AddComponentParameter(13, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, SubmitAsync));
+        builder.AddAttribute(14, "ChildContent", (RenderFragment)(b => b.AddContent(15, Options.OkText)));
+        builder.CloseComponent();
+        builder.CloseElement();
     }
 
     protected override async Task OnInitializedAsync()

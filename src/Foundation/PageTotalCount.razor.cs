@@ -22,43 +22,43 @@ public class PageTotalCount: ComponentBase
 
 	private string id;
 
-	protected override void BuildRenderTree(RenderTreeBuilder __builder)
+	protected override void BuildRenderTree(RenderTreeBuilder builder)
 	{
-		__builder.OpenElement(0, "span");
-		__builder.AddAttribute(1, "class", "table-total");
-		__builder.AddAttribute(2, "id", id);
-		__builder.OpenElement(3, "span");
-		__builder.AddMarkupContent(4, "共 ");
-		__builder.AddContent(5, Total);
-		__builder.AddMarkupContent(6, " 条记录，每页显示");
-		__builder.CloseElement();
-		__builder.AddMarkupContent(7, "\r\n    ");
-		__builder.OpenComponent<Select<int, string>>(8);
-		__builder.AddComponentParameter(9, "DefaultValue", (object)PageSize);
-		__builder.AddComponentParameter(10, "OnSelectedItemChanged", (EventCallback<string>)EventCallback.Factory.Create(this, (Action<string>)(delegate (string item)
+		builder.OpenElement(0, "span");
+		builder.AddAttribute(1, "class", "table-total");
+		builder.AddAttribute(2, "id", id);
+		builder.OpenElement(3, "span");
+		builder.AddMarkupContent(4, "共 ");
+		builder.AddContent(5, Total);
+		builder.AddMarkupContent(6, " 条记录，每页显示");
+		builder.CloseElement();
+		builder.AddMarkupContent(7, "\r\n    ");
+		builder.OpenComponent<Select<int, string>>(8);
+		builder.AddComponentParameter(9, "DefaultValue", (object)PageSize);
+		builder.AddComponentParameter(10, "OnSelectedItemChanged", (EventCallback<string>)EventCallback.Factory.Create(this, (Action<string>)(delegate (string item)
 		{
 			PageSizeStr = item;
 			OnPageSize?.Invoke(item);
 		})));
-		__builder.AddComponentParameter(11, "Style", (object?)"width: 80px;");
-		__builder.AddAttribute(12, "SelectOptions", (RenderFragment)delegate (RenderTreeBuilder __builder2)
+		builder.AddComponentParameter(11, "Style", (object?)"width: 80px;");
+		builder.AddAttribute(12, "SelectOptions", (RenderFragment)delegate (RenderTreeBuilder optionsBuilder)
 		{
 			foreach (int item in PageSizeItems)
 			{
-				__builder2.OpenComponent<SelectOption<int, string>>(13);
-				__builder2.AddComponentParameter(14, "Label", (object)item.ToString());
-				__builder2.AddComponentParameter(15, "Value", (object)item);
-				__builder2.AddComponentParameter(16, "Item", (object)item.ToString());
-				__builder2.CloseComponent();
+				optionsBuilder.OpenComponent<SelectOption<int, string>>(13);
+				optionsBuilder.AddComponentParameter(14, "Label", (object)item.ToString());
+				optionsBuilder.AddComponentParameter(15, "Value", (object)item);
+				optionsBuilder.AddComponentParameter(16, "Item", (object)item.ToString());
+				optionsBuilder.CloseComponent();
 			}
 		});
-		__builder.CloseComponent();
-		__builder.AddMarkupContent(16, "\r\n    ");
-		__builder.AddMarkupContent(17, "<span>条记录</span>\r\n    ");
-		__builder.OpenElement(18, "span");
-		__builder.AddContent(19, PageSizeStr);
-		__builder.CloseElement();
-		__builder.CloseElement();
+		builder.CloseComponent();
+		builder.AddMarkupContent(16, "\r\n    ");
+		builder.AddMarkupContent(17, "<span>条记录</span>\r\n    ");
+		builder.OpenElement(18, "span");
+		builder.AddContent(19, PageSizeStr);
+		builder.CloseElement();
+		builder.CloseElement();
 	}
 
 	protected override void OnInitialized()

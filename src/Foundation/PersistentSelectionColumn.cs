@@ -61,59 +61,59 @@ public class PersistentSelectionColumn<TItem, TKey> : ColumnBase where TItem : c
             Store.Remove(item);
     }
 
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
         if (IsInitialize || Hidden) return;
 
         if (IsPlaceholder)
         {
-            __builder.AddMarkupContent(0, "<td style=\"padding: 0px; border: 0px; height: 0px;\"></td>");
+            builder.AddMarkupContent(0, "<td style=\"padding: 0px; border: 0px; height: 0px;\"></td>");
         }
         else if (IsMeasure)
         {
-            __builder.AddMarkupContent(1, "<td style=\"padding: 0px; border: 0px; height: 0px;\"><div style=\"height: 0px; overflow: hidden;\">&nbsp;</div></td>");
+            builder.AddMarkupContent(1, "<td style=\"padding: 0px; border: 0px; height: 0px;\"><div style=\"height: 0px; overflow: hidden;\">&nbsp;</div></td>");
         }
         else if (IsColGroup)
         {
             if (Width is not null)
             {
-                __builder.OpenElement(2, "col");
-                __builder.AddAttribute(3, "class", "ant-table-selection-col");
-                __builder.AddAttribute(4, "style", $"width: {Width}; min-width: {Width};");
-                __builder.CloseElement();
+                builder.OpenElement(2, "col");
+                builder.AddAttribute(3, "class", "ant-table-selection-col");
+                builder.AddAttribute(4, "style", $"width: {Width}; min-width: {Width};");
+                builder.CloseElement();
             }
             else
-                __builder.AddMarkupContent(5, "<col class=\"ant-table-selection-col\">");
+                builder.AddMarkupContent(5, "<col class=\"ant-table-selection-col\">");
         }
         else if (IsHeader)
         {
             if (HeaderColSpan == 0) return;
-            __builder.OpenElement(6, "th");
-            __builder.AddAttribute(7, "class", $"{ClassMapper.Class} ant-table-selection-column");
-            __builder.AddAttribute(8, "style", $"{FixedStyle} {HeaderStyle}");
-            __builder.AddAttribute(9, "colspan", HeaderColSpan);
-            __builder.OpenComponent<Checkbox>(10);
-            __builder.AddComponentParameter(11, "Checked", IsHeaderAllSelected);
-            __builder.AddComponentParameter(12, "Indeterminate", IsHeaderIndeterminate);
-            __builder.AddComponentParameter(13, "Disabled", IsHeaderDisabled);
-            __builder.AddComponentParameter(14, "CheckedChange", EventCallback.Factory.Create<bool>(this, OnHeaderCheckedChange));
-            __builder.CloseComponent();
-            __builder.CloseElement();
+            builder.OpenElement(6, "th");
+            builder.AddAttribute(7, "class", $"{ClassMapper.Class} ant-table-selection-column");
+            builder.AddAttribute(8, "style", $"{FixedStyle} {HeaderStyle}");
+            builder.AddAttribute(9, "colspan", HeaderColSpan);
+            builder.OpenComponent<Checkbox>(10);
+            builder.AddComponentParameter(11, "Checked", IsHeaderAllSelected);
+            builder.AddComponentParameter(12, "Indeterminate", IsHeaderIndeterminate);
+            builder.AddComponentParameter(13, "Disabled", IsHeaderDisabled);
+            builder.AddComponentParameter(14, "CheckedChange", EventCallback.Factory.Create<bool>(this, OnHeaderCheckedChange));
+            builder.CloseComponent();
+            builder.CloseElement();
         }
         else
         {
             if (RowSpan == 0 || ColSpan == 0) return;
-            __builder.OpenElement(15, "td");
-            __builder.AddAttribute(16, "class", $"{ClassMapper.Class} ant-table-selection-column");
-            __builder.AddAttribute(17, "style", $"{FixedStyle} {Style}");
-            __builder.AddAttribute(18, "rowspan", RowSpan);
-            __builder.AddAttribute(19, "colspan", ColSpan);
-            __builder.OpenComponent<Checkbox>(20);
-            __builder.AddComponentParameter(21, "Checked", IsItemSelected);
-            __builder.AddComponentParameter(22, "Disabled", CurrentItem is null || IsRowDisabled(CurrentItem));
-            __builder.AddComponentParameter(23, "CheckedChange", EventCallback.Factory.Create<bool>(this, OnItemCheckedChange));
-            __builder.CloseComponent();
-            __builder.CloseElement();
+            builder.OpenElement(15, "td");
+            builder.AddAttribute(16, "class", $"{ClassMapper.Class} ant-table-selection-column");
+            builder.AddAttribute(17, "style", $"{FixedStyle} {Style}");
+            builder.AddAttribute(18, "rowspan", RowSpan);
+            builder.AddAttribute(19, "colspan", ColSpan);
+            builder.OpenComponent<Checkbox>(20);
+            builder.AddComponentParameter(21, "Checked", IsItemSelected);
+            builder.AddComponentParameter(22, "Disabled", CurrentItem is null || IsRowDisabled(CurrentItem));
+            builder.AddComponentParameter(23, "CheckedChange", EventCallback.Factory.Create<bool>(this, OnItemCheckedChange));
+            builder.CloseComponent();
+            builder.CloseElement();
         }
     }
 }

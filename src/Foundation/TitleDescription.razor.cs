@@ -17,48 +17,48 @@ public class TitleDescription: ComponentBase
 	public string SoVerification { get; set; }
 	[Parameter]
 	public bool? NoIndex { get; set; }
-	protected override void BuildRenderTree(RenderTreeBuilder __builder)
+	protected override void BuildRenderTree(RenderTreeBuilder builder)
 	{
 		if (!string.IsNullOrWhiteSpace(Title))
 		{
-			__builder.OpenComponent<PageTitle>(0);
-			__builder.AddAttribute(1, "ChildContent", (RenderFragment)delegate (RenderTreeBuilder __builder2)
+			builder.OpenComponent<PageTitle>(0);
+			builder.AddAttribute(1, "ChildContent", (RenderFragment)delegate (RenderTreeBuilder titleBuilder)
 			{
-				__builder2.AddContent(2, Title);
+				titleBuilder.AddContent(2, Title);
 			});
-			__builder.CloseComponent();
+			builder.CloseComponent();
 		}
-		__builder.OpenComponent<HeadContent>(3);
-		__builder.AddAttribute(4, "ChildContent", (RenderFragment)delegate (RenderTreeBuilder __builder2)
+		builder.OpenComponent<HeadContent>(3);
+		builder.AddAttribute(4, "ChildContent", (RenderFragment)delegate (RenderTreeBuilder headBuilder)
 		{
 			if (!string.IsNullOrWhiteSpace(Description))
 			{
-				__builder2.OpenElement(5, "meta");
-				__builder2.AddAttribute(6, "name", "description");
-				__builder2.AddAttribute(7, "content", Description);
-				__builder2.CloseElement();
+				headBuilder.OpenElement(5, "meta");
+				headBuilder.AddAttribute(6, "name", "description");
+				headBuilder.AddAttribute(7, "content", Description);
+				headBuilder.CloseElement();
 			}
 			if (!string.IsNullOrWhiteSpace(BaiduVerification))
 			{
-				__builder2.OpenElement(8, "meta");
-				__builder2.AddAttribute(9, "name", "baidu-site-verification");
-				__builder2.AddAttribute(10, "content", BaiduVerification);
-				__builder2.CloseElement();
+				headBuilder.OpenElement(8, "meta");
+				headBuilder.AddAttribute(9, "name", "baidu-site-verification");
+				headBuilder.AddAttribute(10, "content", BaiduVerification);
+				headBuilder.CloseElement();
 			}
 			if (!string.IsNullOrWhiteSpace(SoVerification))
 			{
-				__builder2.OpenElement(11, "meta");
-				__builder2.AddAttribute(12, "name", "360-site-verification");
-				__builder2.AddAttribute(13, "content", SoVerification);
-				__builder2.CloseElement();
+				headBuilder.OpenElement(11, "meta");
+				headBuilder.AddAttribute(12, "name", "360-site-verification");
+				headBuilder.AddAttribute(13, "content", SoVerification);
+				headBuilder.CloseElement();
 			}
-			__builder2.AddMarkupContent(14, "<meta name=\"browsermode\" content=\"application\">");
+			headBuilder.AddMarkupContent(14, "<meta name=\"browsermode\" content=\"application\">");
 			bool? noIndex = NoIndex;
 			if (noIndex.HasValue && noIndex.GetValueOrDefault())
 			{
-				__builder2.AddMarkupContent(15, "<meta name=\"robots\" content=\"noindex\">");
+				headBuilder.AddMarkupContent(15, "<meta name=\"robots\" content=\"noindex\">");
 			}
 		});
-		__builder.CloseComponent();
+		builder.CloseComponent();
 	}
 }

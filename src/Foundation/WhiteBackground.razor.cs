@@ -12,13 +12,13 @@ public class WhiteBackground : ComponentBase
     [Parameter]
     public string Style { get; set; }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "div");
-        __builder.AddAttribute(1, "class", "site-content-background");
-        __builder.AddAttribute(2, "style", Style);
-        __builder.AddContent(3, ChildContent);
-        __builder.CloseElement();
+        builder.OpenElement(0, "div");
+        builder.AddAttribute(1, "class", "site-content-background");
+        builder.AddAttribute(2, "style", Style);
+        builder.AddContent(3, ChildContent);
+        builder.CloseElement();
     }
 
     protected override void OnInitialized()

@@ -13,10 +13,10 @@ public class BreadcrumbComponent : ComponentBase
     /// A null or empty list still renders an empty Breadcrumb, so callers need not guard against
     /// it.
     /// </summary>
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenComponent<Breadcrumb>(0);
-        __builder.AddAttribute(1, "ChildContent", (RenderFragment)((__builder2) =>
+        builder.OpenComponent<Breadcrumb>(0);
+        builder.AddAttribute(1, "ChildContent", (RenderFragment)((itemsBuilder) =>
         {
             // Both checks only skip the loop; foreach over an empty list would already render
             // nothing.
@@ -26,29 +26,29 @@ public class BreadcrumbComponent : ComponentBase
                 {
                     foreach (var item in BreadcrumbItems)
                     {
-                        __builder2.OpenComponent<BreadcrumbItem>(2);
-                        __builder2.AddComponentParameter(3, "Href", item.Url);
-                        __builder2.AddAttribute(4, "ChildContent", (RenderFragment)((__builder3) =>
+                        itemsBuilder.OpenComponent<BreadcrumbItem>(2);
+                        itemsBuilder.AddComponentParameter(3, "Href", item.Url);
+                        itemsBuilder.AddAttribute(4, "ChildContent", (RenderFragment)((contentBuilder) =>
                         {
                             // The icon is optional; Icon is turned into text with ToString, so any
                             // value whose string form is an icon name works.
                             if (item.Icon != null)
                             {
-                                __builder3.OpenComponent<Icon>(5);
-                                __builder3.AddComponentParameter(6, "Type", item.Icon.ToString());
-                                __builder3.AddComponentParameter(7, "Theme", IconThemeType.Outline);
-                                __builder3.CloseComponent();
+                                contentBuilder.OpenComponent<Icon>(5);
+                                contentBuilder.AddComponentParameter(6, "Type", item.Icon.ToString());
+                                contentBuilder.AddComponentParameter(7, "Theme", IconThemeType.Outline);
+                                contentBuilder.CloseComponent();
                             }
                             // Text follows the icon inside the same item, so the icon sits to its
                             // left.
-                            __builder3.AddContent(8, item.Text);
+                            contentBuilder.AddContent(8, item.Text);
                         }));
-                        __builder2.CloseComponent();
+                        itemsBuilder.CloseComponent();
                     }
                 }
             }
 
         }));
-        __builder.CloseComponent();
+        builder.CloseComponent();
     }
 }

@@ -22,56 +22,56 @@ public class CommonComponent : ComponentBase
     /// <summary>
     /// 菜单中图标
     /// </summary>
-    public RenderFragment<string> iconTemplate = (menuIcon) => (__builder2) =>
+    public RenderFragment<string> iconTemplate = (menuIcon) => (builder) =>
     {
-        __builder2.OpenComponent<Template>(0);
-        __builder2.AddAttribute(1, "ChildContent", (RenderFragment)((__builder3) =>
+        builder.OpenComponent<Template>(0);
+        builder.AddAttribute(1, "ChildContent", (RenderFragment)((contentBuilder) =>
         {
-            __builder3.OpenComponent<Icon>(2);
-            __builder3.AddComponentParameter(3, "Type", menuIcon);
-            __builder3.AddComponentParameter(4, "Theme", IconThemeType.Outline);
-            __builder3.CloseComponent();
+            contentBuilder.OpenComponent<Icon>(2);
+            contentBuilder.AddComponentParameter(3, "Type", menuIcon);
+            contentBuilder.AddComponentParameter(4, "Theme", IconThemeType.Outline);
+            contentBuilder.CloseComponent();
         }));
-        __builder2.CloseComponent();
+        builder.CloseComponent();
     };
 
     /// <summary>
     /// 菜单中文字
     /// </summary>
-    public RenderFragment<string> titleTemplate = (menuTitle) => (__builder2) =>
+    public RenderFragment<string> titleTemplate = (menuTitle) => (builder) =>
     {
-        __builder2.OpenComponent<Template>(5);
-        __builder2.AddAttribute(6, "ChildContent", (RenderFragment)((__builder3) =>
+        builder.OpenComponent<Template>(5);
+        builder.AddAttribute(6, "ChildContent", (RenderFragment)((contentBuilder) =>
         {
-            __builder3.AddContent(7, menuTitle);
-            __builder3.OpenComponent<Icon>(8);
-            __builder3.AddComponentParameter(9, "Type", "down");
-            __builder3.AddComponentParameter(10, "Theme", IconThemeType.Outline);
-            __builder3.AddComponentParameter(11, "Style", "margin-left:8px;");
-            __builder3.CloseComponent();
+            contentBuilder.AddContent(7, menuTitle);
+            contentBuilder.OpenComponent<Icon>(8);
+            contentBuilder.AddComponentParameter(9, "Type", "down");
+            contentBuilder.AddComponentParameter(10, "Theme", IconThemeType.Outline);
+            contentBuilder.AddComponentParameter(11, "Style", "margin-left:8px;");
+            contentBuilder.CloseComponent();
         }));
-        __builder2.CloseComponent();
+        builder.CloseComponent();
     };
 
     /// <summary>
     /// 菜单中图标文字
     /// </summary>
-    public RenderFragment<MenuDefinition> titleTemplate2022 = (menuDefinition) => (__builder2) =>
+    public RenderFragment<MenuDefinition> titleTemplate2022 = (menuDefinition) => (builder) =>
     {
-        __builder2.OpenComponent<Template>(12);
-        __builder2.AddAttribute(13, "ChildContent", (RenderFragment)((__builder3) =>
+        builder.OpenComponent<Template>(12);
+        builder.AddAttribute(13, "ChildContent", (RenderFragment)((contentBuilder) =>
         {
-            __builder3.OpenComponent<Icon>(14);
-            __builder3.AddComponentParameter(15, "Type", menuDefinition.menuIcon);
-            __builder3.AddComponentParameter(16, "Theme", IconThemeType.Outline);
-            __builder3.CloseComponent();
-            __builder3.AddMarkupContent(17, "\n        ");
-            __builder3.OpenElement(18, "span");
-            __builder3.AddContent(19, menuDefinition.menuTitle);
-            __builder3.CloseElement();
+            contentBuilder.OpenComponent<Icon>(14);
+            contentBuilder.AddComponentParameter(15, "Type", menuDefinition.menuIcon);
+            contentBuilder.AddComponentParameter(16, "Theme", IconThemeType.Outline);
+            contentBuilder.CloseComponent();
+            contentBuilder.AddMarkupContent(17, "\n        ");
+            contentBuilder.OpenElement(18, "span");
+            contentBuilder.AddContent(19, menuDefinition.menuTitle);
+            contentBuilder.CloseElement();
         }));
-        __builder2.CloseComponent();
-        __builder2.AddMarkupContent(20, "\n");
+        builder.CloseComponent();
+        builder.AddMarkupContent(20, "\n");
     };
 
     /// <summary>
@@ -89,7 +89,7 @@ public class CommonComponent : ComponentBase
     {
     }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
     }
 }

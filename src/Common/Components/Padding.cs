@@ -33,73 +33,73 @@ public class Padding : ComponentBase
     /// An unmatched PaddingType renders nothing at all, not even ChildContent. All uses 7px 14px,
     /// while the one-side modes use 14px.
     /// </summary>
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         // PaddingMode defaults to the enum's zero value, so the default mode depends on how
         // PaddingType is numbered.
         if (PaddingMode == PaddingType.All)
         {
-            __builder.OpenElement(0, "div");
-            __builder.AddAttribute(1, "style", "padding: 7px 14px");
-            __builder.AddContent(2, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "style", "padding: 7px 14px");
+            builder.AddContent(2, ChildContent);
+            builder.CloseElement();
             return;
         }
         if (PaddingMode == PaddingType.None)
         {
-            __builder.OpenElement(3, "div");
-            __builder.AddContent(4, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(3, "div");
+            builder.AddContent(4, ChildContent);
+            builder.CloseElement();
             return;
         }
         if (PaddingMode == PaddingType.Horizontal)
         {
-            __builder.OpenElement(5, "div");
-            __builder.AddAttribute(6, "style", "padding: 0px 14px");
-            __builder.AddContent(7, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(5, "div");
+            builder.AddAttribute(6, "style", "padding: 0px 14px");
+            builder.AddContent(7, ChildContent);
+            builder.CloseElement();
             return;
         }
         if (PaddingMode == PaddingType.Vertical)
         {
-            __builder.OpenElement(8, "div");
-            __builder.AddAttribute(9, "style", "padding: 14px 0px");
-            __builder.AddContent(10, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(8, "div");
+            builder.AddAttribute(9, "style", "padding: 14px 0px");
+            builder.AddContent(10, ChildContent);
+            builder.CloseElement();
             return;
         }
         // NoTop keeps 14px on the other three sides; NoBottom, NoLeft and NoRight follow the same
         // pattern for their side.
         if (PaddingMode == PaddingType.NoTop)
         {
-            __builder.OpenElement(11, "div");
-            __builder.AddAttribute(12, "style", "padding: 0px 14px 14px 14px");
-            __builder.AddContent(13, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(11, "div");
+            builder.AddAttribute(12, "style", "padding: 0px 14px 14px 14px");
+            builder.AddContent(13, ChildContent);
+            builder.CloseElement();
             return;
         }
         if (PaddingMode == PaddingType.NoBottom)
         {
-            __builder.OpenElement(14, "div");
-            __builder.AddAttribute(15, "style", "padding: 14px 14px 0px 14px");
-            __builder.AddContent(16, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(14, "div");
+            builder.AddAttribute(15, "style", "padding: 14px 14px 0px 14px");
+            builder.AddContent(16, ChildContent);
+            builder.CloseElement();
             return;
         }
         if (PaddingMode == PaddingType.NoLeft)
         {
-            __builder.OpenElement(17, "div");
-            __builder.AddAttribute(18, "style", "padding: 14px 14px 14px 0px");
-            __builder.AddContent(19, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(17, "div");
+            builder.AddAttribute(18, "style", "padding: 14px 14px 14px 0px");
+            builder.AddContent(19, ChildContent);
+            builder.CloseElement();
             return;
         }
         if (PaddingMode == PaddingType.NoRight)
         {
-            __builder.OpenElement(20, "div");
-            __builder.AddAttribute(21, "style", "padding: 14px 0px 14px 14px");
-            __builder.AddContent(22, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(20, "div");
+            builder.AddAttribute(21, "style", "padding: 14px 0px 14px 14px");
+            builder.AddContent(22, ChildContent);
+            builder.CloseElement();
             return;
         }
     }

@@ -26,53 +26,53 @@ public class PageToolComponent : AbpComponentBase
         LocalizationResource = typeof(BaseLocalizationResource);
     }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenComponent<Space>(0);
+        builder.OpenComponent<Space>(0);
         // The explicit OneOf cast is required because the Size parameter takes OneOf<SpaceSize,
         // string, (string, string)>, and the renderer does no implicit conversion.
-        __builder.AddComponentParameter(1, "Size", (OneOf.OneOf<SpaceSize, string, (string, string)>)(SpaceSize.Small));
-        __builder.AddComponentParameter(2, "Align", SpaceAlign.Center);
+        builder.AddComponentParameter(1, "Size", (OneOf.OneOf<SpaceSize, string, (string, string)>)(SpaceSize.Small));
+        builder.AddComponentParameter(2, "Align", SpaceAlign.Center);
         // Split is drawn between items, so with the single SpaceItem here no divider shows.
-        __builder.AddAttribute(3, "Split", (RenderFragment)((__builder2) =>
+        builder.AddAttribute(3, "Split", (RenderFragment)((splitBuilder) =>
         {
-            __builder2.OpenComponent<Divider>(4);
-            __builder2.AddComponentParameter(5, "Type", DividerType.Vertical);
-            __builder2.CloseComponent();
+            splitBuilder.OpenComponent<Divider>(4);
+            splitBuilder.AddComponentParameter(5, "Type", DividerType.Vertical);
+            splitBuilder.CloseComponent();
         }));
-        __builder.AddAttribute(6, "ChildContent", (RenderFragment)((__builder2) =>
+        builder.AddAttribute(6, "ChildContent", (RenderFragment)((spaceBuilder) =>
         {
-            __builder2.OpenComponent<SpaceItem>(7);
-            __builder2.AddAttribute(8, "ChildContent", (RenderFragment)((__builder3) =>
+            spaceBuilder.OpenComponent<SpaceItem>(7);
+            spaceBuilder.AddAttribute(8, "ChildContent", (RenderFragment)((itemBuilder) =>
             {
-                __builder3.OpenComponent<Popover>(9);
-                __builder3.AddAttribute(10, "ContentTemplate", (RenderFragment)((__builder4) =>
+                itemBuilder.OpenComponent<Popover>(9);
+                itemBuilder.AddAttribute(10, "ContentTemplate", (RenderFragment)((popoverBuilder) =>
                 {
-                    __builder4.OpenElement(11, "div");
-                    __builder4.AddMarkupContent(12, "<h4>本页链接：</h4>\n                        ");
-                    __builder4.OpenElement(13, "p");
-                    __builder4.AddContent(14, PageUrl);
-                    __builder4.CloseElement();
-                    __builder4.CloseElement();
-                    __builder4.AddMarkupContent(15, "                    \n                    ");
-                    __builder4.OpenElement(16, "div");
-                    __builder4.AddContent(17, ChildContent);
-                    __builder4.CloseElement();
+                    popoverBuilder.OpenElement(11, "div");
+                    popoverBuilder.AddMarkupContent(12, "<h4>本页链接：</h4>\n                        ");
+                    popoverBuilder.OpenElement(13, "p");
+                    popoverBuilder.AddContent(14, PageUrl);
+                    popoverBuilder.CloseElement();
+                    popoverBuilder.CloseElement();
+                    popoverBuilder.AddMarkupContent(15, "                    \n                    ");
+                    popoverBuilder.OpenElement(16, "div");
+                    popoverBuilder.AddContent(17, ChildContent);
+                    popoverBuilder.CloseElement();
                 }));
-                __builder3.AddAttribute(18, "ChildContent", (RenderFragment)((__builder4) =>
+                itemBuilder.AddAttribute(18, "ChildContent", (RenderFragment)((triggerBuilder) =>
                 {
-                    __builder4.OpenComponent<Button>(19);
+                    triggerBuilder.OpenComponent<Button>(19);
                     // Type is nullable, so the value is cast to ButtonType? to match the
                     // parameter.
-                    __builder4.AddComponentParameter(20, "Type", (ButtonType?)ButtonType.Link);
-                    __builder4.AddComponentParameter(21, "Size", ButtonSize.Small);
-                    __builder4.AddComponentParameter(22, "Icon", IconType.Outline.Experiment);
-                    __builder4.CloseComponent();
+                    triggerBuilder.AddComponentParameter(20, "Type", (ButtonType?)ButtonType.Link);
+                    triggerBuilder.AddComponentParameter(21, "Size", ButtonSize.Small);
+                    triggerBuilder.AddComponentParameter(22, "Icon", IconType.Outline.Experiment);
+                    triggerBuilder.CloseComponent();
                 }));
-                __builder3.CloseComponent();
+                itemBuilder.CloseComponent();
             }));
-            __builder2.CloseComponent();
+            spaceBuilder.CloseComponent();
         }));
-        __builder.CloseComponent();
+        builder.CloseComponent();
     }
 }

@@ -8,10 +8,10 @@ public class VerticalGap : ComponentBase
     [Parameter]
     public int HeightPx { get; set; } = 10;
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "div");
-        __builder.AddAttribute(1, "style", $"height: {HeightPx}px;");
-        __builder.CloseElement();
+        builder.OpenElement(0, "div");
+        builder.AddAttribute(1, "style", $"height: {HeightPx}px;");
+        builder.CloseElement();
     }
 }

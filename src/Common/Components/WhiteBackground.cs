@@ -20,13 +20,13 @@ public class WhiteBackground : ComponentBase
         base.OnInitialized();
     }
 
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
 
-        __builder.OpenElement(0, "div");
-        __builder.AddAttribute(1, "class", "site-content-background");
-        __builder.AddContent(2, ChildContent);
-        __builder.CloseElement();
+        builder.OpenElement(0, "div");
+        builder.AddAttribute(1, "class", "site-content-background");
+        builder.AddContent(2, ChildContent);
+        builder.CloseElement();
 
     }
 }

@@ -13,10 +13,10 @@ public class BreadcrumbComponent : ComponentBase
     [Parameter]
     public List<BreadcrumbModel> BreadcrumbItems { get; set; }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenComponent<Breadcrumb>(0);
-        __builder.AddAttribute(1, "ChildContent", (RenderFragment)(itemsBuilder =>
+        builder.OpenComponent<Breadcrumb>(0);
+        builder.AddAttribute(1, "ChildContent", (RenderFragment)(itemsBuilder =>
         {
             var items = BreadcrumbItems;
             // A null or empty list renders an empty breadcrumb rather than throwing.
@@ -51,6 +51,6 @@ public class BreadcrumbComponent : ComponentBase
                 }
             }
         }));
-        __builder.CloseComponent();
+        builder.CloseComponent();
     }
 }

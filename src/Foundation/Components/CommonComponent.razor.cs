@@ -18,26 +18,26 @@ public class CommonComponent : ComponentBase
     /// <summary>
     /// Renders only an outline icon for the given icon type name, for use as a menu icon slot.
     /// </summary>
-    public RenderFragment<string> iconTemplate = menuIcon => (__builder) =>
+    public RenderFragment<string> iconTemplate = menuIcon => (builder) =>
     {
-        __builder.OpenComponent<Template>(0);
-        __builder.AddAttribute(1, "ChildContent", (RenderFragment)(contentBuilder =>
+        builder.OpenComponent<Template>(0);
+        builder.AddAttribute(1, "ChildContent", (RenderFragment)(contentBuilder =>
         {
             contentBuilder.OpenComponent<Icon>(2);
             contentBuilder.AddComponentParameter(3, "Type", menuIcon);
             contentBuilder.AddComponentParameter(4, "Theme", IconThemeType.Outline);
             contentBuilder.CloseComponent();
         }));
-        __builder.CloseComponent();
+        builder.CloseComponent();
     };
 
     /// <summary>
     /// Renders the title text followed by an outline "down" caret, spaced 8px from the text.
     /// </summary>
-    public RenderFragment<string> titleTemplate = menuTitle => (__builder) =>
+    public RenderFragment<string> titleTemplate = menuTitle => (builder) =>
     {
-        __builder.OpenComponent<Template>(5);
-        __builder.AddAttribute(6, "ChildContent", (RenderFragment)(contentBuilder =>
+        builder.OpenComponent<Template>(5);
+        builder.AddAttribute(6, "ChildContent", (RenderFragment)(contentBuilder =>
         {
             contentBuilder.AddContent(7, menuTitle);
             contentBuilder.OpenComponent<Icon>(8);
@@ -46,16 +46,16 @@ public class CommonComponent : ComponentBase
             contentBuilder.AddComponentParameter(11, "Style", "margin-left:8px;");
             contentBuilder.CloseComponent();
         }));
-        __builder.CloseComponent();
+        builder.CloseComponent();
     };
     /// <summary>
     /// Renders icon and title from one MenuDefinition; the title sits in its own span after the
     /// icon.
     /// </summary>
-    public RenderFragment<MenuDefinition> titleTemplate2022 = menuDefinition => (__builder) =>
+    public RenderFragment<MenuDefinition> titleTemplate2022 = menuDefinition => (builder) =>
     {
-        __builder.OpenComponent<Template>(12);
-        __builder.AddAttribute(13, "ChildContent", (RenderFragment)(contentBuilder =>
+        builder.OpenComponent<Template>(12);
+        builder.AddAttribute(13, "ChildContent", (RenderFragment)(contentBuilder =>
         {
             contentBuilder.OpenComponent<Icon>(14);
             contentBuilder.AddComponentParameter(15, "Type", menuDefinition.menuIcon);
@@ -67,8 +67,8 @@ public class CommonComponent : ComponentBase
             contentBuilder.AddContent(19, menuDefinition.menuTitle);
             contentBuilder.CloseElement();
         }));
-        __builder.CloseComponent();
-        __builder.AddMarkupContent(20, "\r\n");
+        builder.CloseComponent();
+        builder.AddMarkupContent(20, "\r\n");
     };
 
     /// <summary>

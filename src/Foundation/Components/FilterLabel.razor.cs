@@ -12,11 +12,11 @@ public class FilterLabel : ComponentBase
     [Parameter]
     public string Text { get; set; } = string.Empty;
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "span");
-        __builder.AddAttribute(1, "style", "color: rgba(0,0,0,0.88); white-space: nowrap; font-weight: 500;");
-        __builder.AddContent(2, Text);
-        __builder.CloseElement();
+        builder.OpenElement(0, "span");
+        builder.AddAttribute(1, "style", "color: rgba(0,0,0,0.88); white-space: nowrap; font-weight: 500;");
+        builder.AddContent(2, Text);
+        builder.CloseElement();
     }
 }

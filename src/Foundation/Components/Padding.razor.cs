@@ -29,74 +29,74 @@ public class Padding : ComponentBase
     /// Sequence numbers differ per branch so switching PaddingMode replaces the div instead of
     /// patching it.
     /// </summary>
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         // The enum default is checked first and gives 14px on all sides, so an unset PaddingMode
         // behaves as full padding even if the default member shares a value with another case
         // below.
         if (PaddingMode == default)
         {
-            __builder.OpenElement(0, "div");
-            __builder.AddAttribute(1, "style", "padding: 14px 14px");
-            __builder.AddContent(2, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "style", "padding: 14px 14px");
+            builder.AddContent(2, ChildContent);
+            builder.CloseElement();
         }
         else if (PaddingMode == PaddingType.AllSeven)
         {
-            __builder.OpenElement(3, "div");
-            __builder.AddAttribute(4, "style", "padding: 7px 14px");
-            __builder.AddContent(5, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(3, "div");
+            builder.AddAttribute(4, "style", "padding: 7px 14px");
+            builder.AddContent(5, ChildContent);
+            builder.CloseElement();
         }
         else if (PaddingMode == PaddingType.None)
         {
-            __builder.OpenElement(6, "div");
-            __builder.AddContent(7, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(6, "div");
+            builder.AddContent(7, ChildContent);
+            builder.CloseElement();
         }
         else if (PaddingMode == PaddingType.Horizontal)
         {
-            __builder.OpenElement(8, "div");
-            __builder.AddAttribute(9, "style", "padding: 0px 14px");
-            __builder.AddContent(10, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(8, "div");
+            builder.AddAttribute(9, "style", "padding: 0px 14px");
+            builder.AddContent(10, ChildContent);
+            builder.CloseElement();
         }
         else if (PaddingMode == PaddingType.Vertical)
         {
-            __builder.OpenElement(11, "div");
-            __builder.AddAttribute(12, "style", "padding: 14px 0px");
-            __builder.AddContent(13, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(11, "div");
+            builder.AddAttribute(12, "style", "padding: 14px 0px");
+            builder.AddContent(13, ChildContent);
+            builder.CloseElement();
         }
         else if (PaddingMode == PaddingType.NoTop)
         {
-            __builder.OpenElement(14, "div");
-            __builder.AddAttribute(15, "style", "padding: 0px 14px 14px 14px");
-            __builder.AddContent(16, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(14, "div");
+            builder.AddAttribute(15, "style", "padding: 0px 14px 14px 14px");
+            builder.AddContent(16, ChildContent);
+            builder.CloseElement();
         }
         else if (PaddingMode == PaddingType.NoBottom)
         {
-            __builder.OpenElement(17, "div");
-            __builder.AddAttribute(18, "style", "padding: 14px 14px 0px 14px");
-            __builder.AddContent(19, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(17, "div");
+            builder.AddAttribute(18, "style", "padding: 14px 14px 0px 14px");
+            builder.AddContent(19, ChildContent);
+            builder.CloseElement();
         }
         else if (PaddingMode == PaddingType.NoLeft)
         {
             // CSS order is top, right, bottom, left, so the zero in fourth place removes the left
             // side.
-            __builder.OpenElement(20, "div");
-            __builder.AddAttribute(21, "style", "padding: 14px 14px 14px 0px");
-            __builder.AddContent(22, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(20, "div");
+            builder.AddAttribute(21, "style", "padding: 14px 14px 14px 0px");
+            builder.AddContent(22, ChildContent);
+            builder.CloseElement();
         }
         else if (PaddingMode == PaddingType.NoRight)
         {
-            __builder.OpenElement(23, "div");
-            __builder.AddAttribute(24, "style", "padding: 14px 0px 14px 14px");
-            __builder.AddContent(25, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(23, "div");
+            builder.AddAttribute(24, "style", "padding: 14px 0px 14px 14px");
+            builder.AddContent(25, ChildContent);
+            builder.CloseElement();
         }
     }
 }

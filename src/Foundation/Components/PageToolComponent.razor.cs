@@ -29,21 +29,21 @@ public class PageToolComponent : AbpComponentBase
     [Parameter]
     public RenderFragment ChildContent { get; set; }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenComponent<Space>(0);
+        builder.OpenComponent<Space>(0);
         // The cast is required because the Size parameter is a OneOf; a bare SpaceSize would not
         // match the parameter type.
-        __builder.AddComponentParameter(1, "Size", (OneOf<SpaceSize, string, (string, string)>)SpaceSize.Small);
-        __builder.AddComponentParameter(2, "Align", SpaceAlign.Baseline);
+        builder.AddComponentParameter(1, "Size", (OneOf<SpaceSize, string, (string, string)>)SpaceSize.Small);
+        builder.AddComponentParameter(2, "Align", SpaceAlign.Baseline);
         // A vertical divider separates space items; with only one item it does not appear.
-        __builder.AddAttribute(3, "Split", (RenderFragment)(splitBuilder =>
+        builder.AddAttribute(3, "Split", (RenderFragment)(splitBuilder =>
         {
             splitBuilder.OpenComponent<Divider>(4);
             splitBuilder.AddComponentParameter(5, "Type", DividerType.Vertical);
             splitBuilder.CloseComponent();
         }));
-        __builder.AddAttribute(6, "ChildContent", (RenderFragment)(spaceBuilder =>
+        builder.AddAttribute(6, "ChildContent", (RenderFragment)(spaceBuilder =>
         {
             spaceBuilder.OpenComponent<SpaceItem>(7);
             spaceBuilder.AddAttribute(8, "ChildContent", (RenderFragment)(itemBuilder =>
@@ -83,6 +83,6 @@ public class PageToolComponent : AbpComponentBase
             }));
             spaceBuilder.CloseComponent();
         }));
-        __builder.CloseComponent();
+        builder.CloseComponent();
     }
 }

@@ -15,21 +15,21 @@ public class SvgEllipsis : ComponentBase
     [Parameter]
     public string Style { get; set; }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "span");
-        __builder.AddAttribute(1, "class", "svg-icon-wrap");
+        builder.OpenElement(0, "span");
+        builder.AddAttribute(1, "class", "svg-icon-wrap");
         // A null Style leaves the attribute off.
-        __builder.AddAttribute(2, "style", Style);
-        __builder.OpenElement(3, "svg");
-        __builder.AddAttribute(4, "width", Width);
-        __builder.AddAttribute(5, "height", Height);
-        __builder.AddAttribute(6, "viewBox", "0 0 24 24");
+        builder.AddAttribute(2, "style", Style);
+        builder.OpenElement(3, "svg");
+        builder.AddAttribute(4, "width", Width);
+        builder.AddAttribute(5, "height", Height);
+        builder.AddAttribute(6, "viewBox", "0 0 24 24");
         // currentColor makes the dots follow the surrounding text colour.
-        __builder.AddAttribute(7, "fill", "currentColor");
-        __builder.AddAttribute(8, "xmlns", "http://www.w3.org/2000/svg");
-        __builder.AddMarkupContent(9, "<circle cx=\"5\" cy=\"12\" r=\"2.5\"></circle>\r\n        <circle cx=\"12\" cy=\"12\" r=\"2.5\"></circle>\r\n        <circle cx=\"19\" cy=\"12\" r=\"2.5\"></circle>");
-        __builder.CloseElement();
-        __builder.CloseElement();
+        builder.AddAttribute(7, "fill", "currentColor");
+        builder.AddAttribute(8, "xmlns", "http://www.w3.org/2000/svg");
+        builder.AddMarkupContent(9, "<circle cx=\"5\" cy=\"12\" r=\"2.5\"></circle>\r\n        <circle cx=\"12\" cy=\"12\" r=\"2.5\"></circle>\r\n        <circle cx=\"19\" cy=\"12\" r=\"2.5\"></circle>");
+        builder.CloseElement();
+        builder.CloseElement();
     }
 }

@@ -24,20 +24,20 @@ public class TitleDescription : ComponentBase
     [Parameter]
     public bool? NoIndex { get; set; }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         // Blank or whitespace titles are skipped so the existing title is left in place.
         if (!string.IsNullOrWhiteSpace(Title))
         {
-            __builder.OpenComponent<PageTitle>(0);
-            __builder.AddAttribute(1, "ChildContent", (RenderFragment)(titleBuilder =>
+            builder.OpenComponent<PageTitle>(0);
+            builder.AddAttribute(1, "ChildContent", (RenderFragment)(titleBuilder =>
             {
                 titleBuilder.AddContent(2, Title);
             }));
-            __builder.CloseComponent();
+            builder.CloseComponent();
         }
-        __builder.OpenComponent<HeadContent>(3);
-        __builder.AddAttribute(4, "ChildContent", (RenderFragment)(headBuilder =>
+        builder.OpenComponent<HeadContent>(3);
+        builder.AddAttribute(4, "ChildContent", (RenderFragment)(headBuilder =>
         {
             // Each meta tag is emitted only for a non-blank value, so empty verification codes add
             // no tags.
@@ -70,6 +70,6 @@ public class TitleDescription : ComponentBase
                 headBuilder.AddMarkupContent(15, "<meta name=\"robots\" content=\"noindex\">");
             }
         }));
-        __builder.CloseComponent();
+        builder.CloseComponent();
     }
 }

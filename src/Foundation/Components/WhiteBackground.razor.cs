@@ -20,11 +20,11 @@ public class WhiteBackground : ComponentBase
         base.OnInitialized();
     }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "div");
-        __builder.AddAttribute(1, "class", "site-content-background");
-        __builder.AddContent(2, ChildContent);
-        __builder.CloseElement();
+        builder.OpenElement(0, "div");
+        builder.AddAttribute(1, "class", "site-content-background");
+        builder.AddContent(2, ChildContent);
+        builder.CloseElement();
     }
 }
