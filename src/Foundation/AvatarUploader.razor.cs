@@ -139,7 +139,7 @@ public class AvatarUploader : ComponentBase
         builder.AddAttribute(30, "ChildContent", (RenderFragment)(uploadBuilder =>
         {
             uploadBuilder.OpenComponent<Button>(31);
-            uploadBuilder.AddAttribute(32, "Type", (ButtonType?)ButtonType.Default);
+            uploadBuilder.AddAttribute(32, "Type", ButtonType.Default);
             uploadBuilder.AddAttribute(33, "Size", ButtonSize.Small);
             uploadBuilder.AddAttribute(34, "ChildContent", (RenderFragment)(buttonBuilder =>
             {

@@ -25,7 +25,7 @@ public class ColumnToggleButton : ComponentBase
         builder.AddAttribute(2, "ChildContent", (RenderFragment)(tooltipBuilder =>
         {
             tooltipBuilder.OpenComponent<Button>(3);
-            tooltipBuilder.AddAttribute(4, "Type", (ButtonType?)ButtonType.Default);
+            tooltipBuilder.AddAttribute(4, "Type", ButtonType.Default);
             tooltipBuilder.AddAttribute(5, "Size", ButtonSize.Default);
             // The mouse arguments are dropped, and OnClick is raised without any.
             tooltipBuilder.AddAttribute(6, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnClick.InvokeAsync()));

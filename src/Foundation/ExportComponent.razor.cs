@@ -26,15 +26,14 @@ public class ExportComponent: AbpComponentBase
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         builder.OpenComponent<Button>(0);
-        builder.AddAttribute(1, "Type", (ButtonType?)ButtonType.Primary);
+        builder.AddAttribute(1, "Type", ButtonType.Primary);
         builder.AddAttribute(2, "Size", ButtonSize.Default);
         // The handler receives a default (null) MouseEventArgs, not the real click arguments.
         builder.AddAttribute(3, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnExportItems.InvokeAsync()));
         builder.AddAttribute(4, "ChildContent", (RenderFragment)(contentBuilder =>
         {
-            // The cast takes the localized value; by the usual localizer rule, a missing key shows
-            // the key name itself.
-            contentBuilder.AddContent(5, (string)L["Action:ExcelExport"]);
+            // By the usual localizer rule, a missing key shows the key name itself.
+            contentBuilder.AddContent(5, L["Action:ExcelExport"]);
         }));
         builder.CloseComponent();
     }

@@ -38,7 +38,7 @@ public class OneFeedbackDrawerComponent<TData, TComponent> : FeedbackComponent<T
         builder.AddAttribute(8, "ChildContent", (RenderFragment)(b => b.AddContent(9, Options.CancelText)));
         builder.CloseComponent();
         builder.OpenComponent<Button>(10);
-        builder.AddComponentParameter(11, "Type", (ButtonType?)ButtonType.Primary);
+        builder.AddComponentParameter(11, "Type", ButtonType.Primary);
         builder.AddComponentParameter(12, "Loading", submitting);
         builder.AddComponentParameter(13, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, SubmitAsync));
         builder.AddAttribute(14, "ChildContent", (RenderFragment)(b => b.AddContent(15, Options.OkText)));

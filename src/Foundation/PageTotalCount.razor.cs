@@ -34,21 +34,21 @@ public class PageTotalCount: ComponentBase
 		builder.CloseElement();
 		builder.AddMarkupContent(7, "\r\n    ");
 		builder.OpenComponent<Select<int, string>>(8);
-		builder.AddComponentParameter(9, "DefaultValue", (object)PageSize);
-		builder.AddComponentParameter(10, "OnSelectedItemChanged", (EventCallback<string>)EventCallback.Factory.Create(this, (Action<string>)(delegate (string item)
+		builder.AddComponentParameter(9, "DefaultValue", PageSize);
+		builder.AddComponentParameter(10, "OnSelectedItemChanged", EventCallback.Factory.Create(this, delegate (string item)
 		{
 			PageSizeStr = item;
 			OnPageSize?.Invoke(item);
-		})));
-		builder.AddComponentParameter(11, "Style", (object?)"width: 80px;");
+		}));
+		builder.AddComponentParameter(11, "Style", "width: 80px;");
 		builder.AddAttribute(12, "SelectOptions", (RenderFragment)delegate (RenderTreeBuilder optionsBuilder)
 		{
 			foreach (int item in PageSizeItems)
 			{
 				optionsBuilder.OpenComponent<SelectOption<int, string>>(13);
-				optionsBuilder.AddComponentParameter(14, "Label", (object)item.ToString());
-				optionsBuilder.AddComponentParameter(15, "Value", (object)item);
-				optionsBuilder.AddComponentParameter(16, "Item", (object)item.ToString());
+				optionsBuilder.AddComponentParameter(14, "Label", item.ToString());
+				optionsBuilder.AddComponentParameter(15, "Value", item);
+				optionsBuilder.AddComponentParameter(16, "Item", item.ToString());
 				optionsBuilder.CloseComponent();
 			}
 		});

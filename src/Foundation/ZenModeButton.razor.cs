@@ -19,7 +19,7 @@ public class ZenModeButton : AbpComponentBase, IDisposable
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         builder.OpenComponent<Button>(0);
-        builder.AddComponentParameter(1, "Type", (ButtonType?)ButtonType.Text);
+        builder.AddComponentParameter(1, "Type", ButtonType.Text);
         builder.AddComponentParameter(2, "Size", ButtonSize.Large);
         builder.AddComponentParameter(3, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ToggleZenMode));
         builder.AddComponentParameter(4, "Style", "display:inline-flex; align-items:center; justify-content:center;");

@@ -62,9 +62,7 @@ public class PageToolComponent : AbpComponentBase
                 itemBuilder.AddAttribute(18, "ChildContent", (RenderFragment)((triggerBuilder) =>
                 {
                     triggerBuilder.OpenComponent<Button>(19);
-                    // Type is nullable, so the value is cast to ButtonType? to match the
-                    // parameter.
-                    triggerBuilder.AddComponentParameter(20, "Type", (ButtonType?)ButtonType.Link);
+                    triggerBuilder.AddComponentParameter(20, "Type", ButtonType.Link);
                     triggerBuilder.AddComponentParameter(21, "Size", ButtonSize.Small);
                     triggerBuilder.AddComponentParameter(22, "Icon", IconType.Outline.Experiment);
                     triggerBuilder.CloseComponent();

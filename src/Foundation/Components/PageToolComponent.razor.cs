@@ -68,8 +68,7 @@ public class PageToolComponent : AbpComponentBase
                 itemBuilder.AddAttribute(18, "ChildContent", (RenderFragment)(triggerBuilder =>
                 {
                     triggerBuilder.OpenComponent<Button>(19);
-                    // The nullable cast matches a ButtonType? parameter type.
-                    triggerBuilder.AddComponentParameter(20, "Type", (ButtonType?)ButtonType.Text);
+                    triggerBuilder.AddComponentParameter(20, "Type", ButtonType.Text);
                     triggerBuilder.AddComponentParameter(21, "Size", ButtonSize.Large);
                     triggerBuilder.AddAttribute(22, "ChildContent", (RenderFragment)(buttonBuilder =>
                     {
