@@ -75,10 +75,9 @@ public abstract class GrudComponentBase<TAppService, TGetOutputDto, TGetListOutp
     {
         await TryCatchAsync(async () =>
         {
-            int deletedNumber = 0;
             var selectedItems = SelectedRows.Select(x => x.Id);
             selectedItems = selectedItems.Distinct().ToList();
-            deletedNumber = await AppService.DeleteManyAsync(selectedItems);
+            var deletedNumber = await AppService.DeleteManyAsync(selectedItems);
             if (deletedNumber > 0)
             {
                 await LoadDataAsync(true);
@@ -97,8 +96,7 @@ public abstract class GrudComponentBase<TAppService, TGetOutputDto, TGetListOutp
         TGetOutputDto result = new TGetOutputDto();
         await TryCatchAsync(async () =>
        {
-           var outputDto = await AppService.CloneItemAsync(id);
-           result = outputDto;
+           result = await AppService.CloneItemAsync(id);
            await LoadDataAsync(true);
            if (showMessage)
            {

@@ -97,11 +97,9 @@ namespace Oblalix.Web.AntUI
         {
             await TryCatchAsync(async () =>
             {
-                var deletedNumber = 0;
-
                 var ids = SelectedRows.Select(x => x.Id);
                 ids = ids.Distinct().ToList();
-                deletedNumber = await AppService.DeleteManyAsync(ids);
+                var deletedNumber = await AppService.DeleteManyAsync(ids);
 
 
                 if (deletedNumber > 0)
@@ -261,7 +259,7 @@ namespace Oblalix.Web.AntUI
         protected virtual async Task<string> PushDataAsync(string payload)
         {
  
-            string re = null;
+            string responseBody = null;
             await TryCatchAsync(async () =>
             {
                 var client = HttpClientFactory.CreateClient("sqd");
@@ -275,18 +273,17 @@ namespace Oblalix.Web.AntUI
 
                 response.EnsureSuccessStatusCode();
 
-                string responseBody = await response.Content.ReadAsStringAsync();
                 // 输出响应结果
-                re= responseBody;
+                responseBody = await response.Content.ReadAsStringAsync();
 
                 return;
             });
 
-            if (re != null)
+            if (responseBody != null)
             {
-                await SuccessMessageAsync(re);
+                await SuccessMessageAsync(responseBody);
             }
-            return re;
+            return responseBody;
         }
         #endregion
 

@@ -155,10 +155,10 @@ public abstract class PagedComponentBase<TService, TDto> : AppComponentBase<TSer
                 TableSize = TableSize.Default;
                 break;
         }
-        var tablePaginationPositon = await SettingProvider.GetOrNullAsync("App.TableStyle.PaginationPosition");
-        if (string.IsNullOrWhiteSpace(tablePaginationPositon) is false)
+        var tablePaginationPosition = await SettingProvider.GetOrNullAsync("App.TableStyle.PaginationPosition");
+        if (string.IsNullOrWhiteSpace(tablePaginationPosition) is false)
         {
-            PaginationPosition = tablePaginationPositon;
+            PaginationPosition = tablePaginationPosition;
         }
 
         var bordered = await SettingProvider.GetOrNullAsync("App.TableStyle.Bordered");
@@ -461,8 +461,8 @@ public abstract class PagedComponentBase<TService, TDto> : AppComponentBase<TSer
 
     protected (string Sorting, string Predicate) GetJointQuerysorting()
     {
-        JointQuerysorting(out string _sorting, out string _predicate);
-        return (_sorting, _predicate);
+        JointQuerysorting(out string sorting, out string predicate);
+        return (sorting, predicate);
     }
 
     protected TDto ItemType22 { get; set; } = default!;

@@ -72,16 +72,16 @@ public class RawFeedbackComponent<TData>:FeedbackComponent<TData,TData>
         }
         finally
         {
-            if (FeedbackRef is ConfirmRef confirmRef2)
+            if (FeedbackRef is ConfirmRef confirmRef)
             {
-                confirmRef2.Config.OkButtonProps.Loading = false;
-                confirmRef2.Config.OkButtonProps.Disabled = false;
-                await confirmRef2.UpdateConfigAsync();
+                confirmRef.Config.OkButtonProps.Loading = false;
+                confirmRef.Config.OkButtonProps.Disabled = false;
+                await confirmRef.UpdateConfigAsync();
             }
-            else if (FeedbackRef is ModalRef modalRef2)
+            else if (FeedbackRef is ModalRef modalRef)
             {
-                modalRef2.Config.ConfirmLoading = false;
-                await modalRef2.UpdateConfigAsync();
+                modalRef.Config.ConfirmLoading = false;
+                await modalRef.UpdateConfigAsync();
             }
         }
     }
