@@ -14,7 +14,7 @@ public class ExtraFeedbackComponent<TData, TComponent>: RawFeedbackComponent<TDa
 	{
 		builder.OpenComponent<DynamicComponent>(0);
 		builder.AddComponentParameter(1, "Type", typeof(TComponent));
-		builder.AddComponentParameter(2, "Parameters", (IDictionary<string, object>)parameters);
+		builder.AddComponentParameter(2, "Parameters", parameters);
 		builder.CloseComponent();
 	}
 

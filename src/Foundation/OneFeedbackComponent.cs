@@ -23,7 +23,7 @@ public class OneFeedbackComponent<TData, TComponent> : RawFeedbackComponent<TDat
     {
         builder.OpenComponent<DynamicComponent>(0);
         builder.AddComponentParameter(1, "Type", typeof(TComponent));
-        builder.AddComponentParameter(2, "Parameters", (IDictionary<string, object>)parameters);
+        builder.AddComponentParameter(2, "Parameters", parameters);
         builder.CloseComponent();
     }
 

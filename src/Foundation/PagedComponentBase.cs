@@ -483,9 +483,9 @@ public abstract class PagedComponentBase<TService, TDto, TKey> : AppComponentBas
                         continue;
                     }
 
-                    const string emptyOperator = "and";
+                    const string andOperator = "and";
 
-                    var filterOperator = filter.FilterCondition.ToString() == "And" ? emptyOperator : "or";
+                    var filterOperator = filter.FilterCondition.ToString() == "And" ? andOperator : "or";
 
                     string filterPattern = string.Empty;
                     string filterValue = string.Empty;
